@@ -9,8 +9,6 @@ using CalmeFen.ExchServer;
 using CalmeFen.SharePointServer;
 using CalmeFen.SQLServer;
 using CalmeFen.Utility;
-using CalmeFen.User;
-using CalmeFen.RestoreDrive;
 
 namespace CalmeFen
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CalmeFen.Util;
+using CalmeFen;
 using CalmeFen.Utility;
 using System.IO;
 using System.Text;
