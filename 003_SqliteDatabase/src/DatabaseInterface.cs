@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
@@ -523,11 +523,11 @@ namespace SqliteDatabase
         }
 
         /// <summary>
-        /// Stages a DELETE row for a file (bFileFlag true → flag 1) or a folder (flag 0). It uses
-        /// the same begin/commit protocol as InsertRecord and shares its statement and transaction,
-        /// so inserts and deletes can go into one batch. cdp is unused. The merge treats
-        /// FILE_OR_FOLDER 0 as a single file and non-zero as a folder prefix, so check how callers
-        /// pass bFileFlag before changing it.
+        /// Stages a DELETE row with bFileFlag true → flag 1, false → flag 0. It uses the same
+        /// begin/commit protocol as InsertRecord and shares its statement and transaction, so
+        /// inserts and deletes can go into one batch. cdp is unused. The merge treats
+        /// FILE_OR_FOLDER 0 as a single file and non-zero as a folder prefix, as RenameRecord
+        /// does, so flag 1 marks a folder.
         /// </summary>
         public bool DeleteRecord(string szItemPath, bool bFileFlag, int nTrnBgnCommt, int cdp, ref int nErrorCode)
         {
@@ -578,6 +578,10 @@ namespace SqliteDatabase
                     if (mStatement == null)
                         WriteTrace("DeleteRecord.. mStatement is null");
 
+                    // A folder is deleted by its prefix, so it must end in "/" as in RenameRecord;
+                    // "/C/Photos" would otherwise also match its siblings under "/C/".
+                    if (flag == 1 && !szItemPath.EndsWith("/"))
+                        szItemPath = szItemPath + "/";
                     szItemPath = "'" + szItemPath + "'";
 
                     mStatement.Bind(1, szItemPath);
@@ -693,10 +697,9 @@ namespace SqliteDatabase
 
                 mStatement.ExecuteDML();
                 mStatement.Reset();
-                // Initialised is set to 1 and is not cleared after the commit below. The next
-                // InsertRecord or DeleteRecord call that checks only Initialised will then bind on
-                // the finalized statement and fail.
-                mDBWrapper.Initialised = 1;
+                // Initialised is cleared, since the statement is finalized and committed below,
+                // so the next InsertRecord or DeleteRecord call compiles a new one.
+                mDBWrapper.Initialised = 0;
                 mStatement.FinalizeStatement();
                 mDBWrapper.ExecuteDML(@"commit transaction;");
 
@@ -1328,9 +1331,8 @@ namespace SqliteDatabase
                     szTraceMessage = string.Format("[ERROR] Unable to open mdb: error string: {0} for path {1}", m_dbMaster.LastError, szTempMasterDBpath);
                     WriteTrace(szTraceMessage);
                     bSelectThreadStatus = false;
+                    return false;
                 }
-                // When the open fails, bSelectThreadStatus is set but the method goes on.
-                // TableExists and CreateUserDB then run on an unopened handle.
                 if (m_dbMaster.TableExists("ibfile",1) == 0)
                 {
                     if (!CreateUserDB(szTempMasterDBpath, m_dbMaster))
@@ -1519,14 +1521,16 @@ namespace SqliteDatabase
                 m_QueryObjRs = m_DBWrapper.ExecuteQuery(@"SELECT FILEPATH,FILE_LMD, FILE_OR_FOLDER,ENC_METHOD,ENC_PSWD,BKSET_LMD,SYNC_DATE from FILE_TABLE_TEMP WHERE OPERATION_TYPE like 'RENAME';");
 
                 m_dbMaster.ExecuteDML(@"begin  exclusive transaction;");
+                // The insert pass finalized its statements; these two are compiled anew here.
+                stmtFileIns = null;
+                stmtDirIns = null;
                 while (!m_QueryObjRs.EOF())
                 {
                     szTempLocalPathRename = m_QueryObjRs.GetFieldValue(2);
                     flagUpdtMstr = Convert.ToInt32(szTempLocalPathRename);
-                    // The rename statement is chosen from the first RENAME row only. If a batch
-                    // mixes file and folder renames, the later rows use a statement that is null
-                    // or compiled for the other kind.
-                    if (!flagcreateStmt)
+                    // Each kind's rename statement is compiled when its first row arrives, so a
+                    // batch may mix file and folder renames.
+                    if (flagUpdtMstr == 0 ? stmtFileIns == null : stmtDirIns == null)
                     {
                         if (flagUpdtMstr==0)
                         {
@@ -1616,21 +1620,12 @@ namespace SqliteDatabase
                     m_QueryObjRs.NextRow();
                 }
 
-                // Only the statement that matches the kind of the last row is finalized. The other
-                // one, if it was compiled, is left open.
                 if (flagcreateStmt)
                 {
-                    if (flagUpdtMstr == 0)
-                    {
-
-                        if (stmtFileIns != null)
-                            stmtFileIns.FinalizeStatement();
-                    }
-                    else
-                    {
-                        if (stmtDirIns != null)
-                            stmtDirIns.FinalizeStatement();
-                    }
+                    if (stmtFileIns != null)
+                        stmtFileIns.FinalizeStatement();
+                    if (stmtDirIns != null)
+                        stmtDirIns.FinalizeStatement();
                 }
 
                 m_dbMaster.ExecuteDML(@"commit transaction;");
