@@ -253,8 +253,8 @@ namespace SqliteDatabase
         }
 
         /// <summary>
-        /// Replacing the message hands a fresh heap copy of the old text to sqlite3_free, not the
-        /// original buffer; exceptions from that are swallowed.
+        /// Replacing the message hands a fresh heap copy of the old text to HeapFree, which owns
+        /// such buffers; exceptions from that are swallowed.
         /// </summary>
         public string LastError
         {
@@ -268,7 +268,7 @@ namespace SqliteDatabase
                 {
                     if (strLastError != null)
                     {
-                        SqliteDefinitions.sqlite3_free(StringToPointer(strLastError));
+                        SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, StringToPointer(strLastError));
                     }                    
                 }
                 catch ( Exception )
@@ -288,7 +288,7 @@ namespace SqliteDatabase
             {
                 if (strLastError != null)
                 {
-                    SqliteDefinitions.sqlite3_free(StringToPointer(strLastError));
+                    SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, StringToPointer(strLastError));
                 }                
             }
             catch (Exception )

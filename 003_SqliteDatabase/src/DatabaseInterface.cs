@@ -1959,9 +1959,8 @@ namespace SqliteDatabase
 
                 if (!string.IsNullOrEmpty(outputPath))
                 {
-                    // OpenOrCreate does not truncate. A shorter result overwrites only the start
-                    // of an older, longer file.
-                    fsFile = new FileStream(outputPath, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                    // Create truncates, so no tail of an older, longer file stays.
+                    fsFile = new FileStream(outputPath, FileMode.Create, FileAccess.ReadWrite);
 
                     if (fsFile != null)
                     {
@@ -3159,10 +3158,10 @@ namespace SqliteDatabase
                                     {
                                         szChkExt = fninfo.Name.Substring(chkdotpos);
                                     }
-                                    // Normal files are stamped with their last access time.
-                                    // Checkpoint copies use the last write time in the current
-                                    // culture's format, so the two date formats can differ.
-                                    szFTime = fninfo.LastAccessTime.ToString("yyyy/MM/dd HH:mm:ss");
+                                    // Normal files are stamped with their last write time, as
+                                    // folders are. Checkpoint copies use the last write time in the
+                                    // current culture's format, so the two date formats can differ.
+                                    szFTime = fninfo.LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
                                     if (szChkExt == string.Empty)
                                     {//normal file
                                         FillFileInfoToDB(PortableRoot, szTemp1, userName, stmtFileIns, stmtFileUp, stmtDirIns, stmtDirUp, szFTime);
@@ -3186,17 +3185,16 @@ namespace SqliteDatabase
                             string.Compare(dnfolder.Name, "..") != 0 &&
                             string.Compare(dnfolder.Name, "LDBNEW") != 0)
                         {
-                            // The folder path ends with a backslash, while the LDBNEW and IBCOMMON
-                            // checks below build names without one. Those checks never match; only
-                            // the bare-name LDBNEW check above filters anything.
+                            // The folder path ends with a backslash, and so do the names that the
+                            // user.ver, LDBNEW and IBCOMMON checks below compare it with.
                             szTemp1 = string.Format(@"{0}{1}\", szLocalFName, dnfolder.Name);
                             buffertogetptype = string.Format(@"{0}{1}{2}\", szLocalFName, userName, @".ver");
                             if (string.Compare(buffertogetptype, szTemp1) != 0)
                             {
-                                szTimecheck = string.Format(@"{0}{1}", PortableRoot, "LDBNEW");
+                                szTimecheck = string.Format(@"{0}{1}\", PortableRoot, "LDBNEW");
                                 if (string.Compare(szTimecheck, szTemp1) != 0)
                                 {
-                                    szTimecheck = string.Format(@"{0}{1}", PortableRoot, "IBCOMMON");
+                                    szTimecheck = string.Format(@"{0}{1}\", PortableRoot, "IBCOMMON");
                                     if (string.Compare(szTimecheck, szTemp1) != 0)
                                     {
                                         szTimecheck = dnfolder.LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
@@ -3227,9 +3225,8 @@ namespace SqliteDatabase
 
 
         /// <summary>
-        /// Splits the staged path into name and folder for a thumbnail update. The string.Concat
-        /// results are thrown away, so name stays empty and the folder is unquoted. With the LIKE
-        /// statement used by the caller, an empty name matches only empty names.
+        /// Splits the staged path into the quoted name and folder for a thumbnail update, matched
+        /// with the LIKE statement of the caller.
         /// </summary>
         private int BindThumbInfoToMainDB(SqliteQueryResult m_QueryObjRs, SqliteStatement stmtFileUp, string tempstring)
         {
@@ -3246,10 +3243,9 @@ namespace SqliteDatabase
                     int lastSlash = sPath.LastIndexOf('/');
                     if (lastSlash != -1)
                     {
-                        string.Concat(name, "'");
-                        string.Concat(name, sPath.Substring(lastSlash + 1));
-                        dirPath = sPath.Substring(0, lastSlash);
-                        string.Concat(dirPath, "'");
+                        // "'/a/x.jpg'" gives the name "'x.jpg'" and the folder "'/a/'", as stored.
+                        name = string.Concat("'", sPath.Substring(lastSlash + 1));
+                        dirPath = string.Concat(sPath.Substring(0, lastSlash + 1), "'");
                     }
                 }
 
@@ -3447,10 +3443,6 @@ namespace SqliteDatabase
                             szTemp = Encoding.Default.GetString(bin1);
                             if (szTemp.Contains("IB_SMALL:"))
                             {
-                                // The parsed value is thrown away. The text it builds ends with
-                                // "10", so a trailer holding more than digits makes it throw and
-                                // skips the file.
-                                Int64.Parse(szTemp.Substring(9) + 10);
                                 // The size is the 10 characters right after "IB_SMALL:".
                                 file_size = System.Convert.ToInt64(szTemp.Substring(9, 10));
                             }
@@ -4234,7 +4226,7 @@ namespace SqliteDatabase
                                szItemName = szDirectory.Substring(1, szDirectory.Length-2);
                                 szEscapedName = string.Empty;
                                 ReplaceItemsForXML(szItemName, out szEscapedName);
-                               itemString = @"<item restype=""D"" size=""" + szFilename + @""" mod_time=""" + szParentPath + @"""ref_id="""+szSearchdir+ @""" fname=""" + szEscapedName + @"""/>" + '\n';
+                               itemString = @"<item restype=""D"" size=""" + szFilename + @""" mod_time=""" + szParentPath + @""" ref_id="""+szSearchdir+ @""" fname=""" + szEscapedName + @"""/>" + '\n';
  
 
                                 if (fOutputFile != null)
@@ -4357,7 +4349,8 @@ namespace SqliteDatabase
 
         /// <summary>
         /// Looks up one live file by its full unquoted path, for example "/a/x.txt", split at the
-        /// last "/". It returns false when the file is not found or the path has no folder part. An
+        /// last "/", so "/top.txt" is looked up in the root folder "/". It returns false when the
+        /// file is not found or the path has no "/". An
         /// exception is only traced, and true is returned with the outputs unchanged.
         /// </summary>
         public bool Findfile(string FileName, ref string itemPath, ref string sSize, ref string lastModifiedDate, ref string syncDate)
@@ -4373,7 +4366,7 @@ namespace SqliteDatabase
             {
 
                 i = FileName.LastIndexOf('/');
-                if (i > 0)
+                if (i >= 0)
                 {
                     path = "'" + FileName.Substring(0, i+1) + "'";
                     FileName = "'" + FileName.Substring(i + 1) + "'";

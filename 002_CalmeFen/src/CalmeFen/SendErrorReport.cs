@@ -1241,6 +1241,7 @@ namespace CalmeFen
             this.textBox_ContactNo.Name = "textBox_ContactNo";
             this.textBox_ContactNo.Size = new System.Drawing.Size(534, 21);
             this.textBox_ContactNo.TabIndex = 61;
+            this.textBox_ContactNo.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox_ContactNo_KeyPress);
             // 
             // lblTicketNo
             // 

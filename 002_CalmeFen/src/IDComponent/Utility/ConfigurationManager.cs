@@ -41,6 +41,7 @@ namespace IDComponent.Utility
                 IBWINIDRIVEINI = ResourceDictionary.Resources.GetResource("IBWINIDRIVEINI");
                 IBWINSERVERINI = ResourceDictionary.Resources.GetResource("IBWINSERVERINI");
                 IBCOMMON = ResourceDictionary.Resources.GetResource("IBCOMMON");
+                SCHDATAFILE = ResourceDictionary.Resources.GetResource("schDataFile");
                 if (!(Directory.Exists(APPPATH + "\\" + IBCOMMON)))
                 {
                     Directory.CreateDirectory(APPPATH + "\\" + IBCOMMON);
@@ -247,8 +248,7 @@ namespace IDComponent.Utility
             try
             {
                 // This path has no separator between APPPATH and IBCOMMON, unlike the watcher
-                // path; SCHDATAFILE is never assigned here, so it stays empty unless set
-                // elsewhere.
+                // path; SCHDATAFILE comes from the schDataFile resource.
                 if (File.Exists(APPPATH + IBCOMMON + "\\" + SCHDATAFILE))
                 {
                     // Schedule data is read as UTF-16 (Encoding.Unicode), unlike the INI files.
