@@ -120,7 +120,7 @@ namespace Tests
 
                 TestEnvironment.WatchLink(CalmeFen.Utility.ResourceDictionary.Resources.GetResource("HELPDEFAULTLINK"));
                 menu.Items.Cast<ToolStripItem>().First(i => i.Name == "mnuOnlineHelp").PerformClick();
-                Assert.Contains(CalmeFen.Utility.ResourceDictionary.Resources.GetResource("HELPDEFAULTLINK"), TestEnvironment.OpenedLinks());
+                Assert.True(TestEnvironment.LinkOpened(CalmeFen.Utility.ResourceDictionary.Resources.GetResource("HELPDEFAULTLINK")));
 
                 ToolStripItem mnuSend = menu.Items.Cast<ToolStripItem>().First(i => i.Name == "mnuSendErrorReport");
                 Assert.NotNull(TestEnvironment.CloseNextDialog<SendErrorReport>(() => mnuSend.PerformClick()));

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -49,10 +50,10 @@ namespace Tests
             System.Diagnostics.Process.Start("chmod", "+x '" + strFile + "'").WaitForExit();
         }
 
-        public static string[] OpenedLinks()
+        /// <summary>True when the link watched by WatchLink was started.</summary>
+        public static bool LinkOpened(string strLink)
         {
-            PumpUntil(() => File.Exists(OpenedLinksFile), 3000);
-            return File.Exists(OpenedLinksFile) ? File.ReadAllLines(OpenedLinksFile) : new string[0];
+            return PumpUntil(() => File.Exists(OpenedLinksFile) && File.ReadAllLines(OpenedLinksFile).Contains(strLink), 3000);
         }
 
         public static T Find<T>(Control parent, string strName) where T : Control
