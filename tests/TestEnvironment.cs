@@ -84,6 +84,15 @@ namespace Tests
         /// </summary>
         public static T CloseNextDialog<T>(Action action) where T : Form
         {
+            return WithNextDialog<T>(action, f => f.Close());
+        }
+
+        /// <summary>
+        /// Runs action, which opens a modal dialog, and hands the first dialog of type T that
+        /// shows to onShown, which must close it; returns it, or null when none showed in time.
+        /// </summary>
+        public static T WithNextDialog<T>(Action action, Action<T> onShown) where T : Form
+        {
             LastDialogWasModal = false;
             T found = null;
             Timer timer = new Timer { Interval = 200 };
@@ -103,7 +112,7 @@ namespace Tests
                     if (found != null)
                     {
                         LastDialogWasModal = found.Modal;
-                        found.Close();
+                        onShown(found);
                     }
                 }
             };

@@ -40,12 +40,12 @@ namespace CalmeFen
         }
 
         /// <summary>
-        /// The product's folder in the user's local application data, ending with a separator, so
-        /// that callers append IBCOMMON to it directly.
+        /// The product's folder in the user's local application data, ending with the platform's
+        /// separator, so that callers append IBCOMMON to it directly.
         /// </summary>
         public static string GetLocalPath()
         {
-            return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\" + ProductName + "\\";
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ProductName) + Path.DirectorySeparatorChar;
         }
 
         public static void GetLocalandAppDataPath(ref string strLocalPath, ref string strAppDataPath)

@@ -305,8 +305,10 @@ namespace UserControls
         {
             try
             {
-                Button btn;
-                btn = new Button();
+                // The flat button control, as in the static AddButton: a plain Button would show
+                // its white caption on the light form.
+                ButtonCtrl.ButtonCtrl btn;
+                btn = new ButtonCtrl.ButtonCtrl();
                 btn.Text = strBtnCaption;
                 btn.AutoSize = true;
                 btn.FlatStyle = FlatStyle.Popup;

@@ -48,8 +48,9 @@ namespace IDComponent.Utility
                 }
 
                 // Watches the common folder and its subfolders so per-user server INI changes
-                // under the user-name subfolder also raise events.
-                fileWatcher = new FileSystemWatcher(APPPATH + "\\" + IBCOMMON);
+                // under the user-name subfolder also raise events. Path.Combine joins with the
+                // platform's separator, which the watcher needs where it is not a backslash.
+                fileWatcher = new FileSystemWatcher(Path.Combine(APPPATH, IBCOMMON));
                 fileWatcher.IncludeSubdirectories = true;
                 fileWatcher.Changed += new FileSystemEventHandler(fileWatcher_Changed);
                 fileWatcher.Created += new FileSystemEventHandler(fileWatcher_Created);
@@ -179,7 +180,7 @@ namespace IDComponent.Utility
                     // file disappear.
                     userProfileValues = GetINIValues(e.FullPath);
                 }
-                else if (e.FullPath == APPPATH + "\\" + IBCOMMON + "\\" + userProfileValues["UserName"] + "\\" + IBWINSERVERINI)
+                else if (e.FullPath == Path.Combine(APPPATH, IBCOMMON, userProfileValues["UserName"], IBWINSERVERINI))
                 {
                     serverProfileValues = GetINIValues(e.FullPath);
                 }
