@@ -361,7 +361,7 @@ namespace Tests
             int nError = 0;
             index.ProcessSearchResults(Dir, "/C/", "report", "0", "term.txt", strOut, "100", 1, ref nError);
             index.CloseDatabase();
-            Assert.Empty(File.ReadAllLines(strOut).Where(l => l.Trim() != ""));
+            Assert.DoesNotContain(File.ReadAllLines(strOut), l => l.Trim() != "");
             Assert.True(index.verifyForLDBOperCancel(Dir, '3', "term.txt"));
             Assert.False(index.verifyForLDBOperCancel(Dir, '2', "term.txt"));
             Assert.False(index.verifyForLDBOperCancel(Dir, '3', "missing.txt"));

@@ -102,7 +102,7 @@ namespace Tests
                 Assert.True(frm.Visible);
             }
             Assert.Equal(nBefore, Reports().Length);
-            Assert.False(File.ReadAllText(Profile).Contains("EmailSendErrRep"));
+            Assert.DoesNotContain("EmailSendErrRep", File.ReadAllText(Profile));
         }
 
         [Fact]
