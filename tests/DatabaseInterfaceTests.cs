@@ -69,6 +69,18 @@ namespace Tests
             });
         }
 
+        /// <summary>Stages /C/docs/a.txt in a staging file of the mode given; returns its path.</summary>
+        private string StageOneFile(int nMode, string strPattern)
+        {
+            int nError = 0;
+            DatabaseInterface db = Open();
+            db.InitializeDataBase("test", Dir, "main.ibds", nMode, ref nError);
+            Insert(db, "/C/docs/a.txt");
+            EndInserts(db);
+            db.UnInitializeDatabase();
+            return Directory.GetFiles(Dir, strPattern).Single();
+        }
+
         /// <summary>Lists the main index with FindFirstItem/FindNextItem.</summary>
         private List<string> List()
         {
@@ -155,13 +167,7 @@ namespace Tests
         [Fact]
         public void MergeTempDBandMasterDBMergesOneStagingFile()
         {
-            int nError = 0;
-            DatabaseInterface db = Open();
-            db.InitializeDataBase("test", Dir, "main.ibds", 2, ref nError);
-            Insert(db, "/C/docs/a.txt");
-            EndInserts(db);
-            db.UnInitializeDatabase();
-            string strStaging = Directory.GetFiles(Dir, "*.templdb").Single();
+            string strStaging = StageOneFile(2, "*.templdb");
             Assert.Equal(0, Open().MergeTempDBandMasterDB(strStaging, "test", Dir, "main.ibds", 0));
             Assert.Equal(new[] { "/C/docs/a.txt 100" }, List());
         }
@@ -225,14 +231,8 @@ namespace Tests
         [Fact]
         public void MergeWorkerEndsWhenTheMainIndexCannotOpen()
         {
-            int nError = 0;
-            DatabaseInterface db = Open();
-            db.InitializeDataBase("test", Dir, "main.ibds", 0, ref nError);
-            Insert(db, "/C/docs/a.txt");
-            EndInserts(db);
-            db.UnInitializeDatabase();
             CSSqliteDatabase staging = new CSSqliteDatabase();
-            staging.OpenDataBase(Directory.GetFiles(Dir, "*.ibt").Single());
+            staging.OpenDataBase(StageOneFile(0, "*.ibt"));
             Assert.False(Open().UpdateMasterDataBaseWorker(Dir + "no-such-folder/", "main.ibds", 0, staging));
             Assert.True(Open().UpdateMasterDataBaseWorker(Dir, "main.ibds", 0, staging));
             staging.CloseDataBase();
