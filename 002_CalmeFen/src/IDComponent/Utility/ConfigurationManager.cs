@@ -153,10 +153,9 @@ namespace IDComponent.Utility
         {
             if (serverProfileValues == null || serverProfileValues.Count == 0)
             {
-                // Reads userProfileValues["UserName"] directly, so the user profile must already
-                // be loaded with a UserName entry; otherwise the indexer throws
-                // KeyNotFoundException, which this method does not catch.
-                serverProfileValues = GetINIValues(APPPATH + "\\IBCOMMON\\" + userProfileValues["UserName"] + "\\" + IBWINSERVERINI);
+                // The user name comes through GetUserProfileValue, which loads the user profile
+                // when it is not loaded yet.
+                serverProfileValues = GetINIValues(APPPATH + "\\IBCOMMON\\" + GetUserProfileValue("UserName") + "\\" + IBWINSERVERINI);
             }
 
             if (serverProfileValues.ContainsKey(key))
