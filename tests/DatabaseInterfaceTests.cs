@@ -531,5 +531,67 @@ namespace Tests
             Assert.Equal(1, db.SetLastError("third"));
             Assert.Equal("third", db.GetLastError());
         }
+
+        [Fact]
+        public void CleanupKeepsAStagingFileWhoseMergeFailed()
+        {
+            string strStaging = StageOneFile(0, "*.ibt");
+            CSSqliteDatabase main = new CSSqliteDatabase();
+            main.OpenDataBase(Dir + "main.ibds");
+            main.ExecuteDML("begin exclusive transaction;");
+            Assert.True(Open().CleanupDataBase("test", Dir, "main.ibds", 0));
+            main.ExecuteDML("commit transaction;");
+            main.CloseDataBase();
+            Assert.True(File.Exists(strStaging));
+            Assert.True(Open().CleanupDataBase("test", Dir, "main.ibds", 0));
+            Assert.False(File.Exists(strStaging));
+            Assert.Equal(new[] { "/C/docs/a.txt 100" }, List());
+        }
+
+        [Fact]
+        public void TwoStagingFilesOpenedAtOnceGetTheirOwnNames()
+        {
+            DatabaseInterface first = Open(), second = Open();
+            int nError = 0;
+            first.InitializeDataBase("test", Dir, "main.ibds", 0, ref nError);
+            second.InitializeDataBase("test", Dir, "main.ibds", 0, ref nError);
+            first.UnInitializeDatabase();
+            second.UnInitializeDatabase();
+            Assert.Equal(2, Directory.GetFiles(Dir, "*.ibt").Length);
+        }
+
+        [Fact]
+        public void WrapperReportsStepBindAndNullErrors()
+        {
+            CSSqliteDatabase db = new CSSqliteDatabase();
+            Assert.Equal(0, db.OpenDataBase(Dir + "wrapper.db"));
+            db.ExecuteDML("CREATE TABLE t(a, b, c, d, e, f);");
+            db.ExecuteDML("INSERT INTO t VALUES(1, NULL, 3, 4, 5, 6);");
+            db.ExecuteDML("INSERT INTO t VALUES(-9223372036854775808, 2, 3, 4, 5, 6);");
+
+            // A table with the pre-upgrade column count gets the two new columns.
+            Assert.Equal(1, db.TableExists("t", 2));
+            SqliteQueryResult result = db.ExecuteQuery("SELECT * FROM t ORDER BY rowid;");
+            Assert.Equal(8, result.FieldsCount);
+            Assert.Equal(1, result.IsFieldNull("b"));
+            Assert.Equal(0, result.IsFieldNull("c"));
+            Assert.Equal(-1, result.IsFieldNull("none"));
+            result.FinalizeStmt();
+
+            // A step that fails ends the rows.
+            result = db.ExecuteQuery("SELECT abs(a) FROM t ORDER BY rowid;");
+            Assert.Equal("1", result.GetFieldValue(0));
+            result.NextRow();
+            Assert.True(result.EOF());
+            result.FinalizeStmt();
+
+            SqliteStatement stmt = db.CompileStatement("INSERT INTO t(a) VALUES(?);");
+            Assert.ThrowsAny<Exception>(() => stmt.Bind(2, "x"));
+            string strBlob = null;
+            Assert.ThrowsAny<Exception>(() => stmt.Bind(1, ref strBlob, 0));
+            stmt.FinalizeStatement();
+            // Every statement above was finalized, so the connection closes.
+            Assert.Equal(0, db.CloseDataBase());
+        }
     }
 }

@@ -94,8 +94,10 @@ namespace SqliteDatabase
                 // columns exist the count is 8 or 9 and nothing is added again.
                 if (intSelectQueryResult.FieldsCount == nFieldValue)
                 {
-                    // ALTER is run through ExecuteQuery, so it runs on the first step; the
-                    // returned result is finalized at once to release the statement.
+                    // The select is finalized first, so the table is not locked by it. ALTER is
+                    // run through ExecuteQuery, so it runs on the first step; the returned
+                    // result is finalized at once to release the statement.
+                    intSelectQueryResult.FinalizeStmt();
                     szSQL = string.Format("ALTER TABLE {0} ADD COLUMN BKSET_LMD char(50) " +
                     "DEFAULT 'NA';", quotedName);
                     intSelectQueryResult = this.ExecuteQuery(szSQL);
@@ -125,10 +127,10 @@ namespace SqliteDatabase
             int result = -1;
             DBResult sqlResult = null;
             bool falsy = false;
+            string strError = string.Empty;
 
             try
             {
-                // With no open connection the query buffer is not freed on this path.
                 if (m_DB != IntPtr.Zero)
                 {
                     result = SqliteDefinitions.sqlite3_exec(m_DB, queryPtr, IntPtr.Zero, IntPtr.Zero, out error);
@@ -145,14 +147,19 @@ namespace SqliteDatabase
                     {
                         falsy = false;
                         result = (int)Result.ERROR;
+                        // The engine allocated the message, so it is freed with sqlite3_free.
+                        strError = CSSqliteDatabase.PointerToString(error);
+                        SqliteDefinitions.sqlite3_free(error);
                     }
                 }
                 else
                 {
+                    SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, queryPtr);
+                    queryPtr = IntPtr.Zero;
                     result = (int)Result.MISUSE;
                     falsy = false;
                 }
-                sqlResult = new DBResult(result, string.Empty, falsy);
+                sqlResult = new DBResult(result, strError, falsy);
             }
             catch (Exception ex)
             {
@@ -185,16 +192,15 @@ namespace SqliteDatabase
             else
             {
                 nRetval = SqliteDefinitions.sqlite3_finalize(pStatement);
-                CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(m_DB));
+                this.LastError = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(m_DB));
             }
 
             return new SqliteQueryResult();
         }
 
         /// <summary>
-        /// Returns the first column of the first row parsed as int, or 0 when there is no row. A
-        /// NULL or non-numeric value makes Int32.Parse throw, and then the statement is not
-        /// finalized.
+        /// Returns the first column of the first row parsed as int, or 0 when there is no row or
+        /// the value is NULL or not a whole number; the statement is always finalized.
         /// </summary>
         public int ExecuteScalar(string query)
         {
@@ -203,7 +209,7 @@ namespace SqliteDatabase
             int value = 0;
             if (!result.EOF())
             {
-                value = Int32.Parse(result.GetFieldValue(0));
+                Int32.TryParse(result.GetFieldValue(0), out value);
             }
             result.FinalizeStmt();
             return value;
@@ -318,6 +324,10 @@ namespace SqliteDatabase
                 string strErrVal = string.Empty;
                 strErrVal = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(m_DB));
                 this.LastError = strErrVal;
+                // The engine hands back a handle even when the open fails; it is closed so that
+                // later calls see no open connection.
+                SqliteDefinitions.sqlite3_close(m_DB);
+                m_DB = IntPtr.Zero;
             }
             return result;
         }

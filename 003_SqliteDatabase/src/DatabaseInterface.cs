@@ -41,8 +41,8 @@ namespace SqliteDatabase
         private static int flagUpdtMstr;
         private static int nResultUpdtMstr;
         /// <summary>
-        /// Public static result of the last MergeTempDBandMasterDB call: the open result, or the
-        /// close result. It is shared across all instances.
+        /// Public static result of the last MergeTempDBandMasterDB call: the open result, the
+        /// close result, or ERROR after a failed merge. It is shared across all instances.
         /// </summary>
         public static int nResultMergeMstrDB = (int)-1;
         /// <summary>
@@ -191,14 +191,13 @@ namespace SqliteDatabase
 
                     if (isListingCGI == 2)
                     {
-                        // The file name comes from the time of day only, for example
-                        // 14_5_9_5m.templdb at 14:05:09. Two opens in the same second can get the
-                        // same name and share one staging file.
-                        sDBFileName = System.DateTime.Now.ToString("H_m_s_ms") + ".templdb";
+                        // The file name comes from the date and time to the millisecond, for
+                        // example 2026_12_1_14_5_9_250.templdb at 14:05:09.250 on 2026/12/01.
+                        sDBFileName = System.DateTime.Now.ToString("yyyy_M_d_H_m_s_fff") + ".templdb";
                     }
                     else
                     {
-                        sDBFileName = System.DateTime.Now.ToString("H_m_s_ms") + ".ibt";
+                        sDBFileName = System.DateTime.Now.ToString("yyyy_M_d_H_m_s_fff") + ".ibt";
                     };
 
                     szTempMasterDBpath = masterDBPath + sDBFileName;
@@ -345,9 +344,9 @@ namespace SqliteDatabase
                 {
                     szTempMasterDBpath = null;
 
-                    // The time-of-day string is used as a format string with no placeholders, so
-                    // the name is just the time, for example 9_3_7_7m.ibt.
-                    sDBFileName = string.Format(DateTime.Now.ToString("H_m_s_ms"), "") + ".ibt";
+                    // The date-and-time string is used as a format string with no placeholders, so
+                    // the name is just the time, for example 2026_12_1_9_3_7_250.ibt.
+                    sDBFileName = string.Format(DateTime.Now.ToString("yyyy_M_d_H_m_s_fff"), "") + ".ibt";
 
                     szTempMasterDBpath = szMasterDBPath + sDBFileName;
 
@@ -1351,7 +1350,11 @@ namespace SqliteDatabase
 
                 m_QueryObjRs = m_DBWrapper.ExecuteQuery(@"SELECT * FROM FILE_TABLE_TEMP WHERE (OPERATION_TYPE like 'INSERT' OR OPERATION_TYPE like 'UPDATE') ORDER BY FILEPATH ASC;");
                 
-                    m_dbMaster.ExecuteDML(@"begin exclusive transaction;");
+                    // A main database that another connection holds locked fails here, and the
+                    // merge stops and reports failure, so the staging file is kept.
+                    DBResult beginResult = m_dbMaster.ExecuteDML(@"begin exclusive transaction;");
+                    if (!beginResult.IsSuccess)
+                        throw new Exception(beginResult.Message);
 
                     while (!m_QueryObjRs.EOF())
                     {
@@ -1744,7 +1747,8 @@ namespace SqliteDatabase
         /// <summary>
         /// Merges and then deletes every staging file in szMasterDBPath whose name contains ".ibt".
         /// The check is a substring match, so a name like "x.ibt.bak" also matches. A staging file
-        /// is deleted even if its merge failed. It returns true when at least one file was found.
+        /// is deleted only when its merge returned 0, so a failed merge is tried again on the next
+        /// cleanup. It returns true when at least one file was found.
         /// </summary>
         public bool CleanupDataBase(string userName, string szMasterDBPath, string szMainDBName, int cdp)
         {
@@ -1775,10 +1779,10 @@ namespace SqliteDatabase
                             if (file.Name.IndexOf(".ibt") != -1)
                             {
                                 szTempMasterDBpath = string.Format("{0}{1}", szMasterDBPath, file.Name);
-                                MergeTempDBandMasterDB(szTempMasterDBpath, userName, szMasterDBPath, szMainDBName, cdp);
+                                int nMerge = MergeTempDBandMasterDB(szTempMasterDBpath, userName, szMasterDBPath, szMainDBName, cdp);
                                 try
                                 {
-                                    if (File.Exists(szTempMasterDBpath))
+                                    if (nMerge == 0 && File.Exists(szTempMasterDBpath))
                                     {
                                         // A deletion failure is ignored, so a locked staging file
                                         // is merged again on the next cleanup.
@@ -3415,8 +3419,9 @@ namespace SqliteDatabase
                 if (pchkfile == null)
                 {
 
-                    // Opens the file a second time; the stream opened above is dropped without
-                    // being closed.
+                    // Opens the file a second time, so the stream opened above is closed first.
+                    if (pfile != null)
+                        pfile.Close();
                     if ((pfile = new FileStream(local_fname, FileMode.Open, FileAccess.Read)) == null)
                     {
                         return 0;
@@ -3818,8 +3823,8 @@ namespace SqliteDatabase
 
         /// <summary>
         /// Opens one staging file and merges it into the main database. It returns 0 when the
-        /// staging table is missing (mode 2 returns -1), the open error code, or the close result.
-        /// A failed merge does not change the return value.
+        /// staging table is missing (mode 2 returns -1), the open error code, the close result, or
+        /// ERROR when the merge failed.
         /// </summary>
         public int MergeTempDBandMasterDB(string tempDBPath, string userName, string masterDBPath, string mainDBName, int isCDPActive)
         {
@@ -3851,9 +3856,11 @@ namespace SqliteDatabase
 
                 }
 
-                UpdateMasterDataBaseWorker(masterDBPath, mainDBName, isCDPActive, m_MergeDB);
+                bool bMerged = UpdateMasterDataBaseWorker(masterDBPath, mainDBName, isCDPActive, m_MergeDB);
 
                 nResultMergeMstrDB = m_MergeDB.CloseDataBase();
+                if (!bMerged)
+                    nResultMergeMstrDB = (int)Result.ERROR;
 
                 Thread.Sleep(10);
 
@@ -3998,8 +4005,8 @@ namespace SqliteDatabase
                     {
                         try
                         {
-                            WriteTrace("[Info] Recreate operation completed " + ex.Message);
-                            errorCode = 0;
+                            WriteTrace("[Error] Recreate operation failed. Reason: " + ex.Message);
+                            errorCode = 1;
                         }
                         catch (Exception exx)
                         {

@@ -91,7 +91,7 @@ namespace SqliteDatabase
         [DllImport("Sqlite3.Dll", EntryPoint = "sqlite3_reset")]
         public static extern int sqlite3reset(IntPtr statementhandle);
 
-        [DllImport("kernel32.dll")]
+        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
         public static extern int GetLongPathName(
             [MarshalAsAttribute(UnmanagedType.LPTStr)] string path,
             [MarshalAsAttribute(UnmanagedType.LPTStr)] System.Text.StringBuilder longPath,

@@ -16,12 +16,11 @@ namespace SqliteDatabase
             this.nErrCode = errorCode;
             this.strErrMess = "[" + errorCode + "]: " + ((errorMess != null) ? errorMess : string.Empty);
 
-            // errorMess.Length is read after the null check above only guarded the formatting, so
-            // deleteMsg with a null message throws. The free targets a new copy, not the caller's
-            // buffer.
-            if (deleteMsg && (errorMess.Length > 0))
+            // The message arrives as managed text, so the free targets a new heap copy, not the
+            // caller's buffer; that copy belongs to HeapFree. A null message frees nothing.
+            if (deleteMsg && !string.IsNullOrEmpty(errorMess))
             {
-                SqliteDefinitions.sqlite3_free(CSSqliteDatabase.StringToPointer(errorMess));
+                SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, CSSqliteDatabase.StringToPointer(errorMess));
             }
         }
 

@@ -26,15 +26,18 @@ namespace SqliteDatabase
         }
 
         /// <summary>
-        /// Copy constructor that copies the contents of another SqliteQueryResult object
+        /// Copy constructor that copies the contents of another SqliteQueryResult object and takes
+        /// over its statement, so only the copy finalizes it
         /// </summary>
         /// <param name="rQuery"></param>
         public SqliteQueryResult(SqliteQueryResult rQuery)
         {
             virtualMachinePtr = rQuery.virtualMachinePtr;
+            databasePtr = rQuery.databasePtr;
             isEof = rQuery.isEof;
             nColumnsCount = rQuery.nColumnsCount;
             isOwnVM = rQuery.isOwnVM;
+            rQuery.isOwnVM = false;
         }
 
         /// <summary>
@@ -198,8 +201,8 @@ namespace SqliteDatabase
         }
 
         /// <summary>
-        /// Despite the name this returns the index of the named column, or 1 when no column
-        /// matches.
+        /// Returns 1 when the named column's value is NULL, 0 when it is not, and -1 when no column
+        /// has that name.
         /// </summary>
         public int IsFieldNull(string fieldName)
         {
@@ -213,11 +216,11 @@ namespace SqliteDatabase
 
                     if (fieldName.CompareTo(strColName) == 0)
                     {
-                        return i;
+                        return this.IsFieldNull(i) ? 1 : 0;
                     }
                 }
             }
-            return 1; 
+            return -1; 
         }
 
         public bool EOF()
@@ -227,8 +230,8 @@ namespace SqliteDatabase
         }
 
         /// <summary>
-        /// Steps one row. DONE sets EOF. Errors finalize the statement but leave the pointer and
-        /// EOF flag unchanged, so reading it afterwards uses a released handle.
+        /// Steps one row. DONE sets EOF. Errors finalize the statement, clear the pointer and set
+        /// EOF, so the released handle is not used again.
         /// </summary>
         public void NextRow()
         {
@@ -246,6 +249,8 @@ namespace SqliteDatabase
                 case (int)Result.CORRUPT:
                     {
                         result = SqliteDefinitions.sqlite3_finalize(this.virtualMachinePtr);
+                        this.virtualMachinePtr = IntPtr.Zero;
+                        this.isEof = true;
                         break;
                     }
 
@@ -258,6 +263,8 @@ namespace SqliteDatabase
                     {
                         result = SqliteDefinitions.sqlite3_finalize(this.virtualMachinePtr);
                         CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(this.databasePtr));
+                        this.virtualMachinePtr = IntPtr.Zero;
+                        this.isEof = true;
                         break;
                     }
             }
@@ -278,6 +285,8 @@ namespace SqliteDatabase
                 {
                     string strErrVal = string.Empty;
                     strErrVal = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(this.databasePtr));
+                    // The engine releases the statement even when finalize reports an error.
+                    this.virtualMachinePtr = IntPtr.Zero;
                     return;
                 }
                 this.virtualMachinePtr = IntPtr.Zero;

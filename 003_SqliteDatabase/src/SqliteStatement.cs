@@ -67,7 +67,8 @@ namespace SqliteDatabase
         }
         /// <summary>
         /// TRANSIENT makes the engine copy the bytes, so the managed array can be collected after
-        /// the call. Bind errors are thrown and swallowed here, so a failed bind is silent.
+        /// the call. Bind errors are thrown to the caller, so no statement runs with a missing
+        /// binding.
         /// </summary>
         public void Bind(int param, string text)
         {
@@ -83,6 +84,7 @@ namespace SqliteDatabase
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -98,6 +100,7 @@ namespace SqliteDatabase
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -113,6 +116,7 @@ namespace SqliteDatabase
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
@@ -136,6 +140,7 @@ namespace SqliteDatabase
             }
             catch
             {
+                throw;
             }
         }
 
@@ -151,6 +156,7 @@ namespace SqliteDatabase
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
