@@ -79,6 +79,32 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void PostFallsBackToPlainHttpAndFailsWhenEveryTryFails()
+        {
+            using (SendErrorReport frm = new SendErrorReport())
+            using (System.Net.HttpListener listener = new System.Net.HttpListener())
+            {
+                string strOut;
+                Assert.False(frm.ExecutePost("nohost.invalid", "/cgi-bin/Notify_unicode?", "a=1", false, "POST", out strOut));
+                Assert.Equal("", strOut);
+
+                // HTTPS to localhost fails (nothing listens there, or the support stand-in's
+                // certificate names another host), so only the HTTP try can reach this server.
+                listener.Prefixes.Add("http://localhost:80/");
+                listener.Start();
+                listener.BeginGetContext(ar =>
+                {
+                    System.Net.HttpListenerContext ctx = listener.EndGetContext(ar);
+                    byte[] bytes = Encoding.UTF8.GetBytes("near");
+                    ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    ctx.Response.Close();
+                }, null);
+                Assert.True(frm.ExecutePost("localhost", "/plain", "a=1", false, "POST", out strOut));
+                Assert.Equal("near", strOut);
+            }
+        }
+
         [Theory]
         [InlineData("", "msg", "Enter your email address")]
         [InlineData("user.example.org", "msg", "Enter a valid email address.")]

@@ -107,6 +107,7 @@ namespace CalmeFen
 
                 if (rect.Width > 0 && rect.Height > 0)  //rect is not empty
                     e.Graphics.FillRectangle(TopBrush, rect);
+                TopBrush.Dispose();
 
                 Graphics grx = e.Graphics;
 
@@ -118,6 +119,7 @@ namespace CalmeFen
 
                 // A corner radius of 1 makes the corners effectively square.
                 DrawRoundedRectangle(grx, rect, 1, fram, Color.Transparent);
+                fram.Dispose();
 
                 // Dash lengths are multiples of the pen width, so with width 1 this gives 20px
                 // dashes with 20px gaps.
@@ -156,8 +158,11 @@ namespace CalmeFen
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
 
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                SolidBrush fillBrush = new SolidBrush(FillColor);
+                gfx.FillPath(fillBrush, gfxPath);
                 gfx.DrawPath(DrawPen, gfxPath);
+                fillBrush.Dispose();
+                gfxPath.Dispose();
             }
             catch { }
         }
@@ -225,14 +230,16 @@ namespace CalmeFen
                 {
                     case "pict_Close":
                         (sender as PictureBox).Image = Properties.Resources.close_nor;
-                        // MouseUp goes to the box that got the press, so releasing the button
-                        // elsewhere still closes or minimizes the form.
-                        this.Close();
+                        // MouseUp goes to the box that got the press, so the form closes or
+                        // minimizes only when the button is released over that box.
+                        if ((sender as PictureBox).ClientRectangle.Contains(e.Location))
+                            this.Close();
                         break;
                     
                     case "pict_Min":
                         (sender as PictureBox).Image = Properties.Resources.minimize_nor;
-                        this.WindowState = FormWindowState.Minimized;
+                        if ((sender as PictureBox).ClientRectangle.Contains(e.Location))
+                            this.WindowState = FormWindowState.Minimized;
                         break;
 
                     case "pictSQLBackup":
@@ -242,6 +249,7 @@ namespace CalmeFen
                         frmSQLServer = new SQLServerForm();
                         // ShowDialog blocks here until the chosen backup form is closed.
                         frmSQLServer.ShowDialog();
+                        frmSQLServer.Dispose();
                         break;
                     
                     case "pictExchangeBackup":
@@ -249,6 +257,7 @@ namespace CalmeFen
 
                         m_objExch = new ExchForm();
                         m_objExch.ShowDialog();
+                        m_objExch.Dispose();
 
                         break;
 
@@ -256,11 +265,13 @@ namespace CalmeFen
                         (sender as PictureBox).Image = Properties.Resources.sharepointserver_nor;
                         m_objShp = new SharePointForm();
                         m_objShp.ShowDialog();
+                        m_objShp.Dispose();
                         break;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                new Util(Util.GetLocalPath(), Application.StartupPath).Write_Trace("Error in MainUI.pictImage_MouseUp: " + ex.Message);
             }
         }
 
@@ -384,6 +395,7 @@ namespace CalmeFen
             {
                 SendErrorReport objFrmSentErrorReport = new SendErrorReport();
                 objFrmSentErrorReport.ShowDialog();
+                objFrmSentErrorReport.Dispose();
             }
             catch
             { 

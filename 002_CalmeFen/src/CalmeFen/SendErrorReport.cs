@@ -176,6 +176,7 @@ namespace CalmeFen
                 {
                     e.Graphics.FillRectangle(linearGradientBrush, rectangle);
                 }
+                linearGradientBrush.Dispose();
 
                 System.Drawing.Graphics gfx = e.Graphics;
                 // Starts at -1 and is one pixel wider and taller. After DrawRoundedRectangle
@@ -184,6 +185,7 @@ namespace CalmeFen
                 rectangle = new System.Drawing.Rectangle(-1, -1, this.Width + 1, this.Height + 1);
                 System.Drawing.Pen penBorder = new System.Drawing.Pen(System.Drawing.Color.FromArgb(120, 150, 166));
                 DrawRoundedRectangle(gfx, rectangle, 1, penBorder, System.Drawing.Color.Transparent);
+                penBorder.Dispose();
 
                 // The separator bar runs 15 px in from each side at y = 50. After the inward
                 // shrink by the pen width it spans x 16, y 51, width Width - 32, height 4, filled
@@ -217,8 +219,11 @@ namespace CalmeFen
                 gfxPath.AddArc(Bounds.X + Bounds.Width - CornerRadius, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 0, 90);
                 gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
                 gfxPath.CloseAllFigures();
-                gfx.FillPath(new System.Drawing.SolidBrush(FillColor), gfxPath);
+                System.Drawing.SolidBrush fillBrush = new System.Drawing.SolidBrush(FillColor);
+                gfx.FillPath(fillBrush, gfxPath);
                 gfx.DrawPath(DrawPen, gfxPath);
+                fillBrush.Dispose();
+                gfxPath.Dispose();
             }
             catch
             {
@@ -381,7 +386,8 @@ namespace CalmeFen
         /// <summary>
         /// Makes up to four HttpPost calls. The first two use the caller's proxy setting. Only when
         /// bProxy is true, two more follow without the proxy. The first success returns true, and
-        /// sNearestServerName then holds that call's response text; otherwise it is "".
+        /// sNearestServerName then holds that call's response text; when every call fails it
+        /// returns false and sNearestServerName is "".
         /// </summary>
         public bool ExecutePost(string sServerAddress, string sCgiPath, string sParam, bool bProxy, string sRequestMethod, out string sNearestServerName)
         {
@@ -411,6 +417,10 @@ namespace CalmeFen
                                 }
                             }
                         }
+                        else
+                        {
+                            return false;
+                        }
                     }
                 }
 
@@ -438,7 +448,7 @@ namespace CalmeFen
             {
 
                 sOutData = "";
-                strURL = "https" + "://" + strServer + sPagePath;
+                strURL = sHttps + strServer + sPagePath;
                 // SecurityProtocol is process-wide. Clearing the Ssl3 bit here changes every later
                 // HTTPS request in the process, not only this one.
                 System.Net.ServicePointManager.SecurityProtocol &= ~System.Net.SecurityProtocolType.Ssl3;
@@ -604,7 +614,7 @@ namespace CalmeFen
 
                 if (System.IO.File.Exists(LOCALPATH + "\\" + IBCOMMON + "\\" + "ExchBackupTrace.txt"))
                 {
-                    strGetData = strGetData + "\n\n----------ExchangeVSSTrace--------------";
+                    strGetData = strGetData + "\n\n----------ExchBackupTrace--------------";
                     strGetData = strGetData + '\n' + objUtil.ReadLogFile(LOCALPATH + "\\" + IBCOMMON + "\\" + "ExchBackupTrace.txt", '\n', 20 * 1024, 1);
                 }
 

@@ -162,7 +162,9 @@ namespace UserControls
                     AddButton(msgBox, "Upgrade", DialogResult.Yes, nTotalBtns);
                 }
                 
-			    return msgBox.ShowDialog();
+			    DialogResult result = msgBox.ShowDialog();
+                msgBox.Dispose();
+                return result;
             }
             catch
             {
@@ -193,8 +195,11 @@ namespace UserControls
                 gfxPath.CloseAllFigures();
 
                 // With a Transparent fill only the outline shows.
-                gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+                SolidBrush fillBrush = new SolidBrush(FillColor);
+                gfx.FillPath(fillBrush, gfxPath);
                 gfx.DrawPath(DrawPen, gfxPath);
+                fillBrush.Dispose();
+                gfxPath.Dispose();
             }
             catch
             { }
@@ -222,6 +227,10 @@ namespace UserControls
                 Pen newPen = new Pen(Color.FromArgb(120, 150, 166));
                 Graphics g = this.CreateGraphics();
                 DrawRoundedRectangle(gfx, newRec, 8, newPen, Color.Transparent);
+                g.Dispose();
+                newPen.Dispose();
+                tileBrush.Dispose();
+                imgTile.Dispose();
             }
             catch
             { }

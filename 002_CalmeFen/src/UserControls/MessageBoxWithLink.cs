@@ -12,7 +12,9 @@ namespace UserControls
             msgWithLink.linkLabel1.Text = link;
             msgWithLink.IsLinkVisible = true;
             msgWithLink.SetMessage(text, "OK");
-            return msgWithLink.ShowDialog();
+            DialogResult result = msgWithLink.ShowDialog();
+            msgWithLink.Dispose();
+            return result;
         }
     }
 }

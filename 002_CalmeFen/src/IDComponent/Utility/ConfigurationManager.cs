@@ -102,8 +102,8 @@ namespace IDComponent.Utility
             string fileText = string.Empty;
             try
             {
-                // Read as ASCII, so non-ASCII bytes in the INI do not survive decoding.
-                using (StreamReader sr = new StreamReader(inifile, Encoding.ASCII))
+                // Read as UTF-8, as Util.WriteUserProfile writes it, so non-ASCII names survive.
+                using (StreamReader sr = new StreamReader(inifile, Encoding.UTF8))
                 {
                     fileText = sr.ReadToEnd();
                     sr.Close();
@@ -114,10 +114,10 @@ namespace IDComponent.Utility
             }
         
             // Each non-empty line holding '=' becomes one entry: key is the text before the first
-            // '=', value the text between the first and second '='. "a=b=c" yields key "a", value
-            // "b". A repeated key throws from ToDictionary; a read failure leaves fileText empty
-            // and returns an empty dictionary.
-            Dictionary<string, string> dictionary = (from k in (fileText.Split('\r', '\n').Cast<string>()).Where(keyvalue => (keyvalue.Contains("="))).ToList() select k).ToDictionary(k => k.Split('=')[0], k => k.Split('=')[1]);
+            // '=', value the rest of the line. "a=b=c" yields key "a", value "b=c". A repeated key
+            // keeps its first value; a read failure leaves fileText empty and returns an empty
+            // dictionary.
+            Dictionary<string, string> dictionary = (from k in (fileText.Split('\r', '\n').Cast<string>()).Where(keyvalue => (keyvalue.Contains("="))).ToList() select k).GroupBy(k => k.Split('=')[0]).ToDictionary(g => g.Key, g => g.First().Split(new char[] { '=' }, 2)[1]);
             return dictionary;
         }
 
@@ -247,8 +247,8 @@ namespace IDComponent.Utility
         {
             try
             {
-                // This path has no separator between APPPATH and IBCOMMON, unlike the watcher
-                // path; SCHDATAFILE comes from the schDataFile resource.
+                // APPPATH ends with the separator (Util.GetLocalPath), so IBCOMMON is appended
+                // directly; SCHDATAFILE comes from the schDataFile resource.
                 if (File.Exists(APPPATH + IBCOMMON + "\\" + SCHDATAFILE))
                 {
                     // Schedule data is read as UTF-16 (Encoding.Unicode), unlike the INI files.
