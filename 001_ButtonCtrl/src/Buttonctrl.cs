@@ -99,7 +99,10 @@ namespace ButtonCtrl
 
                 // Fills the whole bounds with the hover border colour. The inset fill drawn next
                 // leaves a 2 px ring of it visible.
-                gfx.FillPath(new System.Drawing.SolidBrush(this.CustomStyle.MouseHoverBorderColor), gfxPath);
+                System.Drawing.SolidBrush borderBrush = new System.Drawing.SolidBrush(this.CustomStyle.MouseHoverBorderColor);
+                gfx.FillPath(borderBrush, gfxPath);
+                borderBrush.Dispose();
+                gfxPath.Dispose();
             }
             catch { }
         }
@@ -252,9 +255,9 @@ namespace ButtonCtrl
                     enmEventType = EventType.Normal;
                 }
                 this.Invalidate();
-                // Pumps messages so the disabled or enabled look is drawn at once, even if the
-                // caller blocks straight after changing Enabled.
-                Application.DoEvents();
+                // Paints the button now, so the disabled or enabled look is drawn at once even if
+                // the caller blocks straight after changing Enabled; no other message is handled.
+                this.Update();
             }
 
             catch { }
@@ -264,9 +267,10 @@ namespace ButtonCtrl
             try
             {
                 base.OnGotFocus(e);
-                // Focus paints the hover look. If OnEnter has already run, this replaces its Enter
-                // state.
-                enmEventType = EventType.Hover;
+                // Focus paints the hover look. If OnEnter has already run, its Enter state stays,
+                // so the dotted frame shows.
+                if (enmEventType != EventType.Enter)
+                    enmEventType = EventType.Hover;
             }
             catch { }
         }
