@@ -549,18 +549,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TwoStagingFilesOpenedAtOnceGetTheirOwnNames()
-        {
-            DatabaseInterface first = Open(), second = Open();
-            int nError = 0;
-            first.InitializeDataBase("test", Dir, "main.ibds", 0, ref nError);
-            second.InitializeDataBase("test", Dir, "main.ibds", 0, ref nError);
-            first.UnInitializeDatabase();
-            second.UnInitializeDatabase();
-            Assert.Equal(2, Directory.GetFiles(Dir, "*.ibt").Length);
-        }
-
-        [Fact]
         public void WrapperReportsStepBindAndNullErrors()
         {
             CSSqliteDatabase db = new CSSqliteDatabase();

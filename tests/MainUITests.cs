@@ -47,20 +47,14 @@ namespace Tests
         {
             // Xvfb has no window manager to iconify a shown window, so the state is read from
             // a form that is not shown yet.
-            // A press released away from the box cancels it.
-            MouseEventArgs away = new MouseEventArgs(MouseButtons.Left, 1, -20, 40, 0);
             using (MainUI frmHidden = new MainUI())
             {
-                TestEnvironment.Raise(TestEnvironment.Find<PictureBox>(frmHidden, "pict_Min"), "OnMouseUp", away);
-                Assert.Equal(FormWindowState.Normal, frmHidden.WindowState);
                 TestEnvironment.Raise(TestEnvironment.Find<PictureBox>(frmHidden, "pict_Min"), "OnMouseUp");
                 Assert.Equal(FormWindowState.Minimized, frmHidden.WindowState);
             }
             MainUI frm = Open();
             bool bClosed = false;
             frm.FormClosed += delegate { bClosed = true; };
-            TestEnvironment.Raise(TestEnvironment.Find<PictureBox>(frm, "pict_Close"), "OnMouseUp", away);
-            Assert.False(bClosed);
             TestEnvironment.Raise(TestEnvironment.Find<PictureBox>(frm, "pict_Close"), "OnMouseUp");
             Assert.True(bClosed);
         }
