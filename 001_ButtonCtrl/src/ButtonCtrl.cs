@@ -80,11 +80,10 @@ namespace ButtonCtrl
         //'绘制圆角矩形，修改边框线宽会影响到按钮背景形状的原因是Pen的StartCap和EndCap没有设置
         private void DrawRoundedRectangle(Graphics gfx, Rectangle Bounds, int CornerRadius, System.Drawing.Pen DrawPen, Color FillColor)
         {
-            // Reading DrawPen.Width throws when the pen is null, which it is outside Hover and
+            // Setting DrawPen.StartCap throws when the pen is null, which it is outside Hover and
             // Enter, so the catch skips the fill in those states.
             try
             {
-                int StrokeOffset = Convert.ToInt32(Math.Ceiling(DrawPen.Width));
                 DrawPen.StartCap = LineCap.Round;
                 DrawPen.EndCap = LineCap.Round;
 
@@ -152,12 +151,11 @@ namespace ButtonCtrl
                 if (enmEventType == EventType.Click || enmEventType == EventType.Enter)
                 {
                     //'设置虚线框式样
-                    System.Drawing.Pen myPen = new Pen(Color.FromArgb(80, 122, 134));
-                    myPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+                    System.Drawing.Pen framePen = new Pen(Color.FromArgb(80, 122, 134));
+                    framePen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                     //'绘制
-                    pe.Graphics.DrawRectangle(myPen, rect);
-                    myPen.Dispose();
-                    myPen = null;
+                    pe.Graphics.DrawRectangle(framePen, rect);
+                    framePen.Dispose();
                 }
                 //'Draw Text On Button
                 //'must use "| TextFormatFlags.WordBreak", because Single-line text does not show mnemonic underline character if FORMFLAGS.NO_PREFIX is not specified
