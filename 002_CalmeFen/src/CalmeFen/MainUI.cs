@@ -88,8 +88,8 @@ namespace CalmeFen
             // The same local path is written to two files in the startup folder: a Unicode one
             // whose name comes from resources, and an ASCII one with a fixed name. This happens on
             // every construction of the form.
-            Util.File_WriteAppend(Application.StartupPath.ToString(), IBLOCAL_PATH_FILE_NAME, LocalPath, false, false, 0, Encoding.Unicode);
-            Util.File_WriteAppend(Application.StartupPath.ToString(), "IBLocalService.txt", LocalPath, false, false, 0, Encoding.ASCII);
+            Util.File_WriteAppend(Application.StartupPath, IBLOCAL_PATH_FILE_NAME, LocalPath, false, false, 0, Encoding.Unicode);
+            Util.File_WriteAppend(Application.StartupPath, "IBLocalService.txt", LocalPath, false, false, 0, Encoding.ASCII);
         }
 
         #endregion
@@ -223,8 +223,8 @@ namespace CalmeFen
             try
             {
                 SQLServerForm frmSQLServer = null;
-                ExchForm m_objExch = null;
-                SharePointForm m_objShp = null;
+                ExchForm frmExch = null;
+                SharePointForm frmSharePoint = null;
 
                 switch ((sender as PictureBox).Name)
                 {
@@ -255,17 +255,17 @@ namespace CalmeFen
                     case "pictExchangeBackup":
                         (sender as PictureBox).Image = Properties.Resources.exchangeserver_nor;
 
-                        m_objExch = new ExchForm();
-                        m_objExch.ShowDialog();
-                        m_objExch.Dispose();
+                        frmExch = new ExchForm();
+                        frmExch.ShowDialog();
+                        frmExch.Dispose();
 
                         break;
 
                     case "pictSharePointBackup":
                         (sender as PictureBox).Image = Properties.Resources.sharepointserver_nor;
-                        m_objShp = new SharePointForm();
-                        m_objShp.ShowDialog();
-                        m_objShp.Dispose();
+                        frmSharePoint = new SharePointForm();
+                        frmSharePoint.ShowDialog();
+                        frmSharePoint.Dispose();
                         break;
                 }
             }
@@ -393,9 +393,9 @@ namespace CalmeFen
         {
             try
             {
-                SendErrorReport objFrmSentErrorReport = new SendErrorReport();
-                objFrmSentErrorReport.ShowDialog();
-                objFrmSentErrorReport.Dispose();
+                SendErrorReport objFrmSendErrorReport = new SendErrorReport();
+                objFrmSendErrorReport.ShowDialog();
+                objFrmSendErrorReport.Dispose();
             }
             catch
             { 

@@ -442,7 +442,7 @@ namespace CalmeFen
             string strURL = string.Empty;
             System.IO.Stream httpReqStream = null;
             System.Net.HttpWebRequest httpRequest = null;
-            string sPassword = string.Empty;
+            string sProxyPort = string.Empty;
 
             try
             {
@@ -462,8 +462,8 @@ namespace CalmeFen
                     int iProxyPort = 0;
 
                     objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, "Proxy", "ProxyName", ref sProxyServer);
-                    objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, "Proxy", "ProxyPort", ref sPassword);
-                    iProxyPort = int.Parse(Util.ConvertToType("Int32", sPassword));
+                    objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, "Proxy", "ProxyPort", ref sProxyPort);
+                    iProxyPort = int.Parse(Util.ConvertToType("Int32", sProxyPort));
                     objUtil.ReadUserProfile(LOCALPATH + IBCOMMON + "\\", IBWINIDRIVEINI, "Proxy", "ProxyUser", ref sProxyUser);
                     // The proxy password comes from a separate file, not the profile. It is
                     // decrypted only when it is not blank.
@@ -476,7 +476,7 @@ namespace CalmeFen
 
                     // The proxy is replaced only when both the server name and the port text are
                     // present. Otherwise the request keeps its default proxy.
-                    if (sProxyServer != "" && sPassword != "")
+                    if (sProxyServer != "" && sProxyPort != "")
                     {
                         httpRequest.Proxy = new System.Net.WebProxy(sProxyServer, iProxyPort);
                     }
@@ -522,8 +522,7 @@ namespace CalmeFen
                     {
                         using (System.IO.StreamReader httpReader = new System.IO.StreamReader(httpRespStream, System.Text.Encoding.UTF8))
                         {
-                            string responeString = httpReader.ReadToEnd();
-                            sOutData = responeString;
+                            sOutData = httpReader.ReadToEnd();
                         }
                     }
                 }
@@ -565,7 +564,7 @@ namespace CalmeFen
             }
             catch (Exception ex)
             {
-                objUtil.Write_Trace("Error in SendErrorReport.bgSendErrorReport_RunWorkerCompleted: " + ex.Message.ToString());
+                objUtil.Write_Trace("Error in SendErrorReport.bgSendErrorReport_RunWorkerCompleted: " + ex.Message);
                 this.Cursor = System.Windows.Forms.Cursors.Default;
             }
         }
@@ -662,7 +661,7 @@ namespace CalmeFen
             }
             catch (Exception ex)
             {
-                objUtil.Write_Trace("Error in SendErrorReport.bgSendErrorReport_DoWork: " + ex.Message.ToString());
+                objUtil.Write_Trace("Error in SendErrorReport.bgSendErrorReport_DoWork: " + ex.Message);
             }
         }
 
@@ -709,7 +708,7 @@ namespace CalmeFen
             }
             catch (Exception ex)
             {
-                objUtil.Write_Trace("Error in SendErrorReport.btnSend_Click: " + ex.Message.ToString());
+                objUtil.Write_Trace("Error in SendErrorReport.btnSend_Click: " + ex.Message);
                 this.Cursor = System.Windows.Forms.Cursors.Default;
             }
         }
@@ -723,7 +722,7 @@ namespace CalmeFen
             try
             {
                 ushort iLCID = 0;
-                string strRegionsIfo = string.Empty;
+                string strRegionsInfo = string.Empty;
                 // Get the language/locale identifier
                 if (string.Equals(sInfoType.ToLower(), "CodePage".ToLower()))
                 {
@@ -742,53 +741,53 @@ namespace CalmeFen
                 {
                     // GetLocaleInfo's count includes the terminating null, so iRet - 1 characters
                     // are kept. For example, "0409" returns 5, and Substring(0, 4) gives "0409".
-                    strRegionsIfo = strRegionsIfo + "Locale ID: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
+                    strRegionsInfo = strRegionsInfo + "Locale ID: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
                 }
 
                 iRet = GetLocaleInfo(iLCID, LOCALE_SCOUNTRY, pwcBuffer, pwcBuffer.Capacity);
                 if (iRet > 0)
                 {
                     // Country and its abbreviation share one line, e.g. "Country: X  (ABR)".
-                    strRegionsIfo = strRegionsIfo + "Country: " + pwcBuffer.ToString().Substring(0, iRet - 1) + "  ";
+                    strRegionsInfo = strRegionsInfo + "Country: " + pwcBuffer.ToString().Substring(0, iRet - 1) + "  ";
                 }
 
                 iRet = GetLocaleInfo(iLCID, LOCALE_SABBREVCTRYNAME, pwcBuffer, pwcBuffer.Capacity);
                 if (iRet > 0)
                 {
-                    strRegionsIfo = strRegionsIfo + "(" + pwcBuffer.ToString().Substring(0, iRet - 1) + ")" + '\n';
+                    strRegionsInfo = strRegionsInfo + "(" + pwcBuffer.ToString().Substring(0, iRet - 1) + ")" + '\n';
                 }
 
                 iRet = GetLocaleInfo(iLCID, LOCALE_SLANGUAGE, pwcBuffer, pwcBuffer.Capacity);
                 if (iRet > 0)
                 {
-                    strRegionsIfo = strRegionsIfo + "Language: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
+                    strRegionsInfo = strRegionsInfo + "Language: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
                 }
 
                 iRet = GetLocaleInfo(iLCID, LOCALE_SDECIMAL, pwcBuffer, pwcBuffer.Capacity);
                 if (iRet > 0)
                 {
-                    strRegionsIfo = strRegionsIfo + "Decimal: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
+                    strRegionsInfo = strRegionsInfo + "Decimal: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
                 }
 
                 iRet = GetLocaleInfo(iLCID, LOCALE_STHOUSAND, pwcBuffer, pwcBuffer.Capacity);
                 if (iRet > 0)
                 {
-                    strRegionsIfo = strRegionsIfo + "Thousands: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
+                    strRegionsInfo = strRegionsInfo + "Thousands: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
                 }
 
                 iRet = GetLocaleInfo(iLCID, LOCALE_STIMEFORMAT, pwcBuffer, pwcBuffer.Capacity);
                 if (iRet > 0)
                 {
-                    strRegionsIfo = strRegionsIfo + "Time Format: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
+                    strRegionsInfo = strRegionsInfo + "Time Format: " + pwcBuffer.ToString().Substring(0, iRet - 1) + '\n';
                 }
 
                 iRet = GetLocaleInfo(iLCID, LOCALE_SSHORTDATE, pwcBuffer, pwcBuffer.Capacity);
                 if (iRet > 0)
                 {
-                    strRegionsIfo = strRegionsIfo + "Short Date: " + pwcBuffer.ToString().Substring(0, iRet - 1);
+                    strRegionsInfo = strRegionsInfo + "Short Date: " + pwcBuffer.ToString().Substring(0, iRet - 1);
                 }
 
-                return strRegionsIfo;
+                return strRegionsInfo;
             }
             catch (Exception ex)
             {
@@ -878,7 +877,7 @@ namespace CalmeFen
                     }
                 }
 
-                string nOSAttribute = string.Empty;
+                string strOSAttribute = string.Empty;
                 // "Vista", "7" and "8" are split into client or server names by product type.
                 // Unknown versions leave the name empty, but the numeric version is still
                 // reported.
@@ -891,8 +890,8 @@ namespace CalmeFen
                         OSName = "Microsoft Windows 2003";
                         break;
                     case "Vista":
-                        nOSAttribute = GetOSProductType().ToLower().Trim();
-                        if (nOSAttribute == "workstation")
+                        strOSAttribute = GetOSProductType().ToLower().Trim();
+                        if (strOSAttribute == "workstation")
                         {
                             OSName = "Microsoft Windows Vista";
                         }
@@ -905,12 +904,12 @@ namespace CalmeFen
                         OSName = "Microsoft Windows 2008";
                         break;
                     case "7":
-                        nOSAttribute = GetOSProductType().ToLower().Trim();
-                        if (nOSAttribute == "workstation")
+                        strOSAttribute = GetOSProductType().ToLower().Trim();
+                        if (strOSAttribute == "workstation")
                         {
                             OSName = "Microsoft Windows 7";
                         }
-                        else if (nOSAttribute == "sbsdomaincontroller" || nOSAttribute == "sbsserver")
+                        else if (strOSAttribute == "sbsdomaincontroller" || strOSAttribute == "sbsserver")
                         {
                             OSName = "Windows Server 2011 SBS";
                         }
@@ -920,8 +919,8 @@ namespace CalmeFen
                         }
                         break;
                     case "8":
-                        nOSAttribute = GetOSProductType().ToLower().Trim();
-                        if (nOSAttribute == "workstation")
+                        strOSAttribute = GetOSProductType().ToLower().Trim();
+                        if (strOSAttribute == "workstation")
                         {
                             OSName = "Microsoft Windows 8";
                         }
