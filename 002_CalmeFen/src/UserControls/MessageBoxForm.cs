@@ -55,7 +55,7 @@ namespace UserControls
         #endregion
         #region Public Methods
 
-		// Display a message box with specifief text. And no caption.
+		// Display a message box with specified text. And no caption.
 		public static DialogResult Show(string text)
 		{
 			// Empty caption. The Load handler replaces the caption label text with the product
@@ -63,13 +63,13 @@ namespace UserControls
 			return Show(text, string.Empty,MessageBoxFormButtons.OK);
 		}
 		
-		// Display a message box with specifief text and caption.
+		// Display a message box with specified text and caption.
 		public static DialogResult Show(string text, string caption)
 		{
 			return Show(text, caption,MessageBoxFormButtons.OK); 
 		}
 		
-		// Display a message box with specifief text, caption, and buttons.
+		// Display a message box with specified text, caption, and buttons.
 		public static DialogResult Show(string text, string caption, MessageBoxFormButtons buttons)
 		{
             // Order matters. The label is sized first, then the button panel is placed under it,
@@ -223,12 +223,10 @@ namespace UserControls
                 gfx.FillRectangle(tileBrush, backRec);
                 // Starts 1 px outside the form so that, after DrawRoundedRectangle shrinks it by
                 // the pen width, the outline lands on the form's outer edge.
-                Rectangle newRec = new Rectangle(-1, -1, Width + 1, Height + 1);
-                Pen newPen = new Pen(Color.FromArgb(120, 150, 166));
-                Graphics g = this.CreateGraphics();
-                DrawRoundedRectangle(gfx, newRec, 8, newPen, Color.Transparent);
-                g.Dispose();
-                newPen.Dispose();
+                Rectangle borderRect = new Rectangle(-1, -1, Width + 1, Height + 1);
+                Pen borderPen = new Pen(Color.FromArgb(120, 150, 166));
+                DrawRoundedRectangle(gfx, borderRect, 8, borderPen, Color.Transparent);
+                borderPen.Dispose();
                 tileBrush.Dispose();
                 imgTile.Dispose();
             }
@@ -592,7 +590,7 @@ namespace UserControls
                     newCheckBox.AutoSize = true;
                     
                     newCheckBox.BackColor = System.Drawing.Color.Transparent;
-                    newCheckBox.Font = new System.Drawing.Font("Arial", (float)12, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+                    newCheckBox.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
                     // Placed 1 px under the button panel, and the form is made 30 px taller than
                     // the panel bottom to make room for it.
                     newCheckBox.Location = new System.Drawing.Point(lblMessageText.Left, pnl_Buttons.Bottom + 1);
@@ -691,7 +689,7 @@ namespace UserControls
             // 
             this.lblBriveDorWin.AutoSize = true;
             this.lblBriveDorWin.BackColor = System.Drawing.Color.Transparent;
-            this.lblBriveDorWin.Font = new System.Drawing.Font("Arial", (float)16, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lblBriveDorWin.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
             this.lblBriveDorWin.ForeColor = System.Drawing.Color.FromArgb(0, 113, 188);
             this.lblBriveDorWin.Location = new System.Drawing.Point(12, 12);
             this.lblBriveDorWin.Name = "lblBriveDorWin";
@@ -754,7 +752,7 @@ namespace UserControls
             // 
             this.lblBkpSummary.AutoSize = true;
             this.lblBkpSummary.BackColor = System.Drawing.Color.Transparent;
-            this.lblBkpSummary.Font = new System.Drawing.Font("Arial", (float)12, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.lblBkpSummary.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
             this.lblBkpSummary.ForeColor = System.Drawing.Color.Black;
             this.lblBkpSummary.Location = new System.Drawing.Point(20, 40);
             this.lblBkpSummary.Name = "lblBkpSummary";
@@ -787,7 +785,7 @@ namespace UserControls
             this.Controls.Add(this.pnl_Buttons);
             this.Controls.Add(this.lblMessageText);
             this.Controls.Add(this.pic_Close);
-            this.Font = new System.Drawing.Font("Arial", (float)12, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
+            this.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(0)));
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;

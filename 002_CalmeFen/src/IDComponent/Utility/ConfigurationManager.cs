@@ -117,7 +117,7 @@ namespace IDComponent.Utility
             // '=', value the rest of the line. "a=b=c" yields key "a", value "b=c". A repeated key
             // keeps its first value; a read failure leaves fileText empty and returns an empty
             // dictionary.
-            Dictionary<string, string> dictionary = (from k in (fileText.Split('\r', '\n').Cast<string>()).Where(keyvalue => (keyvalue.Contains("="))).ToList() select k).GroupBy(k => k.Split('=')[0]).ToDictionary(g => g.Key, g => g.First().Split(new char[] { '=' }, 2)[1]);
+            Dictionary<string, string> dictionary = fileText.Split('\r', '\n').Where(keyvalue => keyvalue.Contains("=")).GroupBy(k => k.Split('=')[0]).ToDictionary(g => g.Key, g => g.First().Split(new char[] { '=' }, 2)[1]);
             return dictionary;
         }
 
