@@ -17,34 +17,32 @@ namespace SqliteDatabase
     {
         #region Private Variables
         /// <summary>
-        /// Number of loop passes between one-millisecond sleeps in the delete pass of the merge. It
-        /// is also used as the bind index 10 (HASH_VALUE) in the ibfile insert statements. Changing
-        /// its value would shift that bind to another column.
+        /// Number of loop passes between one-millisecond sleeps in the delete pass of the merge.
         /// </summary>
         private const int MAX_SLEEP_CNT = 10;
         private string IBLOCAL_PATH_FILE_NAME = string.Empty;
-        private static int nResultInitDB = (int)-1;
+        private static int nResultInitDB = -1;
         /// <summary>
         /// Static counter that is set to 1 when a merge starts, bumped twice per bound file row,
         /// and reset to 0 when the merge ends. It is shared by every instance of this class.
         /// </summary>
-        private static long timevalue = (long)0;//To Track file names with identical "LAST MODIFIED DATE" and "FILE  SIZE"
+        private static long timevalue = 0;//To Track file names with identical "LAST MODIFIED DATE" and "FILE  SIZE"
         /// <summary>
         /// Static count of delete-pass iterations. Because it is static, the count carries over
         /// between merges and between instances.
         /// </summary>
-        private static int nLoopCntUpdtMstr = (int)0;
+        private static int nLoopCntUpdtMstr = 0;
         /// <summary>
         /// Static running total of rows touched by merges. It is never reset in this class.
         /// </summary>
-        private static long lInsertedFileCount = (long)0;
+        private static long lInsertedFileCount = 0;
         private static int flagUpdtMstr;
         private static int nResultUpdtMstr;
         /// <summary>
         /// Public static result of the last MergeTempDBandMasterDB call: the open result, the
         /// close result, or ERROR after a failed merge. It is shared across all instances.
         /// </summary>
-        public static int nResultMergeMstrDB = (int)-1;
+        public static int nResultMergeMstrDB = -1;
         /// <summary>
         /// Wrapper for the connection that this instance opens. Staged inserts, deletes and
         /// renames, and all listing and search queries, go through it.
@@ -66,8 +64,8 @@ namespace SqliteDatabase
         /// mDBWrapper.Initialised, which the other batch methods share.
         /// </summary>
         private SqliteStatement mStatement_update = null;
-        string strDatatbasePath;
-        string strDatatbaseName;
+        string strDatabasePath;
+        string strDatabaseName;
         private string strFinalRec;
         private string strFinalDelRec;
         private string strAppPath;
@@ -78,8 +76,8 @@ namespace SqliteDatabase
         {
             mDBWrapper = new CSSqliteDatabase();
             mQueryObj = new SqliteQueryResult();
-            strDatatbasePath = dbPath;
-            strDatatbaseName = dbName;
+            strDatabasePath = dbPath;
+            strDatabaseName = dbName;
             IBLOCAL_PATH_FILE_NAME = "IBLocalAppPath.txt";
             strAppPath = sAppPath;
         }
@@ -88,12 +86,12 @@ namespace SqliteDatabase
         {
             get
             {
-                return strDatatbaseName;
+                return strDatabaseName;
             }
 
             set
             {
-                strDatatbaseName = value;
+                strDatabaseName = value;
             }
         }
 
@@ -113,12 +111,12 @@ namespace SqliteDatabase
         {
             get
             {
-                return strDatatbasePath;
+                return strDatabasePath;
             }
 
             set
             {
-                strDatatbasePath = value;
+                strDatabasePath = value;
             }
         }
 
@@ -280,7 +278,7 @@ namespace SqliteDatabase
         public bool InitializeLocalDB(string szUserName, string szAppName, string szMasterDBPath, string szMainDBName, int bListingCGI, ref int nErrorCode)
         {
             string szTempMasterDBpath;
-            string strMsgBox;
+            string strCreateTable;
 
             string sTraceMessage;
             int nResultOpen = -1;
@@ -363,8 +361,8 @@ namespace SqliteDatabase
                             // This variant declares FILE_OR_FOLDER and BACKUP_STATUS as bool with
                             // no default. Rows written by InsertRecord still bind integers to
                             // them.
-                            strMsgBox = "CREATE TABLE FILE_TABLE_TEMP(FILEPATH char(1024)primary key,FILE_LMD char(1024),FILE_SIZE __int64, ENC_METHOD char(3), ENC_PSWD char(300),FILE_OR_FOLDER bool,OPERATION_TYPE char(32),BKSET_LMD char(50), SYNC_DATE char(50),BACKUP_STATUS bool,BKSET_NAME char(50),THUMB integer DEFAULT 0);";
-                            Result = mDBWrapper.ExecuteDML(strMsgBox);
+                            strCreateTable = "CREATE TABLE FILE_TABLE_TEMP(FILEPATH char(1024)primary key,FILE_LMD char(1024),FILE_SIZE __int64, ENC_METHOD char(3), ENC_PSWD char(300),FILE_OR_FOLDER bool,OPERATION_TYPE char(32),BKSET_LMD char(50), SYNC_DATE char(50),BACKUP_STATUS bool,BKSET_NAME char(50),THUMB integer DEFAULT 0);";
+                            Result = mDBWrapper.ExecuteDML(strCreateTable);
 
                             if (!Result.IsSuccess)
                             {
@@ -391,7 +389,7 @@ namespace SqliteDatabase
                     nErrorCode = 0;
 
                 szTempMasterDBpath = string.Empty;
-                strMsgBox = string.Empty;
+                strCreateTable = string.Empty;
                 sTraceMessage = string.Empty;
                 return false;
             }
@@ -401,7 +399,7 @@ namespace SqliteDatabase
                 WriteTrace("[Failed]Error in InitializeDataBase. Reason: " + ex.Message);
                 sDBFileName = string.Empty;
                 szTempMasterDBpath = string.Empty;
-                strMsgBox = string.Empty;
+                strCreateTable = string.Empty;
                 sTraceMessage = string.Empty;
                 return true;
             }
@@ -2041,9 +2039,9 @@ namespace SqliteDatabase
                 }
                 if (!exists)
                 {
-                    // errorCode is set to -1001 only when it was non-zero on entry.
+                    // errorCode is set to MASTER_DATABASE_DOESNOT_EXITS only when it was non-zero on entry.
                     if (errorCode != 0)
-                        errorCode = -1001;
+                        errorCode = DBConstants.MASTER_DATABASE_DOESNOT_EXITS;
 
                     szTraceMessage = string.Format(@"[ERROR]..db does not exist");
                     WriteTrace(szTraceMessage);
@@ -2324,7 +2322,7 @@ namespace SqliteDatabase
                 if (!exists)
                 {
                     if (nErrorCode != 0)
-                        nErrorCode = -1001;
+                        nErrorCode = DBConstants.MASTER_DATABASE_DOESNOT_EXITS;
 
                     sTraceMessage = string.Format(@"[ERROR]..ExecuteSqliteQuery.. db does not exist");
                     WriteTrace(sTraceMessage);
@@ -2344,7 +2342,7 @@ namespace SqliteDatabase
                     if (m_dbMaster.TableExists("ibfile", 1) == 0)
                     {
                         if (nErrorCode != 0)
-                            nErrorCode = -1002;
+                            nErrorCode = DBConstants.MASTER_DATABASE_SCHEMA_DOESNOT_EXITS;
 
                         mDBWrapper.ExecuteDML(@"PRAGMA journal_mode = WAL;");
                         
@@ -2375,7 +2373,7 @@ namespace SqliteDatabase
                 }
             }
 
-            return new DBResult(nErrorCode, sTraceMessage, ifSuccess, (SqliteQueryResult)null);
+            return new DBResult(nErrorCode, sTraceMessage, ifSuccess, null);
         }
 
         /// <summary>
@@ -2405,7 +2403,7 @@ namespace SqliteDatabase
                 if (!exists)
                 {
                     if (nErrorCode != 0)
-                        nErrorCode = -1001;
+                        nErrorCode = DBConstants.MASTER_DATABASE_DOESNOT_EXITS;
 
                     sTraceMessage = string.Format(@"[ERROR]..ExecuteSqliteQuery.. db does not exist");
                     WriteTrace(sTraceMessage);
@@ -2622,7 +2620,7 @@ namespace SqliteDatabase
             stmtDirIns.Bind(3, 0);
                 retCode = stmtDirIns.ExecuteDML();
                 stmtDirIns.Reset();
-                if (retCode == 19 && !mergeOp)
+                if (retCode == DBConstants.SQLITE_CONSTRAINT && !mergeOp)
                 {
                     stmtDirUp.Bind(1, m_QueryObjRs.GetFieldValue(1));
                     stmtDirUp.Bind(2, 0);
@@ -2680,12 +2678,12 @@ namespace SqliteDatabase
 
                 if (m_QueryObjRs.FieldsCount > 11)
                 {
-                    stmtFileIns.Bind(MAX_SLEEP_CNT, size);
+                    stmtFileIns.Bind(10, size);
                     stmtFileIns.Bind(11, m_QueryObjRs.GetFieldValue(nSqliteCnst++));
                 }
                 else
                 {
-                    stmtFileIns.Bind(MAX_SLEEP_CNT, m_QueryObjRs.GetFieldValue(nSqliteCnst++));
+                    stmtFileIns.Bind(10, m_QueryObjRs.GetFieldValue(nSqliteCnst++));
                     stmtFileIns.Bind(11, "0");
                 }
 
@@ -2701,7 +2699,7 @@ namespace SqliteDatabase
 
                 nSqliteCnst = 1;
 
-                if (retCode == 19)
+                if (retCode == DBConstants.SQLITE_CONSTRAINT)
                 {
                     stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(1));
                     stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(2));
@@ -2715,8 +2713,8 @@ namespace SqliteDatabase
                     stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(7));
                     stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(8));
                     stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(9));
-                    // MAX_SLEEP_CNT is 10, so this reads field 10 (BKSET_NAME).
-                    stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(MAX_SLEEP_CNT));
+                    // Field 10 is BKSET_NAME.
+                    stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(10));
                     stmtFileUp.Bind(nSqliteCnst++, m_QueryObjRs.GetFieldValue(11));
                     stmtFileUp.Bind(nSqliteCnst++, fileName);
                     stmtFileUp.Bind(nSqliteCnst++, dirPath);
@@ -3154,10 +3152,10 @@ namespace SqliteDatabase
                                     szExtension.CompareTo((".ibd")) != 0 &&
                                     szExtension.CompareTo((".ibds")) != 0 &&
                                     szExtension.CompareTo((".ibds_temp")) != 0 &&
-                                    szExtension.IndexOf((".chk")) == -1 &&
-                                    szExtension.IndexOf((".ibvn")) == -1 && !IsThumbnailFile(szTemp1))
+                                    szExtension.IndexOf(DBConstants.POSTFIX_BACKUP_CHK) == -1 &&
+                                    szExtension.IndexOf(DBConstants.IB_VERSION) == -1 && !IsThumbnailFile(szTemp1))
                                 {
-                                    int chkdotpos = fninfo.Name.IndexOf((".chk"));
+                                    int chkdotpos = fninfo.Name.IndexOf(DBConstants.POSTFIX_BACKUP_CHK);
                                     if (chkdotpos != -1)
                                     {
                                         szChkExt = fninfo.Name.Substring(chkdotpos);
@@ -3170,7 +3168,7 @@ namespace SqliteDatabase
                                     {//normal file
                                         FillFileInfoToDB(PortableRoot, szTemp1, userName, stmtFileIns, stmtFileUp, stmtDirIns, stmtDirUp, szFTime);
                                     }
-                                    else if (szChkExt != string.Empty && string.Compare(szChkExt, ".chk") == 0)
+                                    else if (szChkExt != string.Empty && string.Compare(szChkExt, DBConstants.POSTFIX_BACKUP_CHK) == 0)
                                     {//checkpoint copy
                                         FillFileInfoToDB(PortableRoot, szTemp1, userName, stmtFileIns, stmtFileUp, stmtDirIns, stmtDirUp, fninfo.LastWriteTime.ToString());
                                     }
@@ -3313,7 +3311,7 @@ namespace SqliteDatabase
                 insertStatement.Bind(3, 0);
                 retcode = insertStatement.ExecuteDML();
                 insertStatement.Reset();
-                if (retcode == 19)
+                if (retcode == DBConstants.SQLITE_CONSTRAINT)
                 {
                     updateStatement.Bind(1, modtime);
                     updateStatement.Bind(2, 0);
@@ -3343,11 +3341,11 @@ namespace SqliteDatabase
                     insertStatement.Bind(7, "NA");
                     insertStatement.Bind(8, 1);
                     insertStatement.Bind(9, "Default BackupSet");
-                    insertStatement.Bind(MAX_SLEEP_CNT, hashValue);
+                    insertStatement.Bind(10, hashValue);
                     insertStatement.Bind(11, thumb ? 1 : 0);
                     retcode = insertStatement.ExecuteDML();
                     insertStatement.Reset();
-                    if (retcode == 19)
+                    if (retcode == DBConstants.SQLITE_CONSTRAINT)
                     {
                         updateStatement.Bind(1, modtime);
                         updateStatement.Bind(2, size);
@@ -3387,13 +3385,13 @@ namespace SqliteDatabase
             FileStream pfile = null;
             FileStream pchkfile = null;
 
-            Int64 file_size = (long)-1;
-            Int64 size_chk = (long)0;
+            Int64 file_size = -1;
+            Int64 size_chk = 0;
 
-            Int64 header_size = (long)0;
-            Int64 start_offset = (long)0;
-            Int64 bytesread = (long)0;
-            long lVersionNo = (long)0;
+            Int64 header_size = 0;
+            Int64 start_offset = 0;
+            Int64 bytesread = 0;
+            long lVersionNo = 0;
 
             try
             {
@@ -3403,7 +3401,7 @@ namespace SqliteDatabase
                 if (!check.Exists)
                     return 0;
 
-                szTemp = string.Format(@"{0}{1}", local_fname, "_.chk");
+                szTemp = string.Format(@"{0}{1}", local_fname, DBConstants.POSTFIX_BACKUP_CHK_FILE);
 
                 if (File.Exists(szTemp))
                 {
@@ -3438,7 +3436,7 @@ namespace SqliteDatabase
                     start_offset = bytesread - (9 + 20);
                     if (start_offset < 0)
                         return 0;
-                    header_size = (9) + 10 + 10;
+                    header_size = DBConstants.SMALL_FILE_HEADER.Length + 10 + 10;
                     byte[] bin1 = new byte[header_size];
 
                     if (pfile.Seek(start_offset, SeekOrigin.Begin) == start_offset)
@@ -3446,36 +3444,36 @@ namespace SqliteDatabase
                         if (pfile.Read(bin1, 0, (int)header_size) > 0)
                         {
                             szTemp = Encoding.Default.GetString(bin1);
-                            if (szTemp.Contains("IB_SMALL:"))
+                            if (szTemp.Contains(DBConstants.SMALL_FILE_HEADER))
                             {
                                 // The size is the 10 characters right after "IB_SMALL:".
-                                file_size = System.Convert.ToInt64(szTemp.Substring(9, 10));
+                                file_size = System.Convert.ToInt64(szTemp.Substring(DBConstants.SMALL_FILE_HEADER.Length, 10));
                             }
                         }
                     }
 
-                    if (file_size < (long)0)
+                    if (file_size < 0)
                     {
                         return 0;
                     }
 
                     /****Small file -> read version number inside small file ***/
-                    start_offset = (7) + usrname.Length + 20 + 20 + 3;
+                    start_offset = DBConstants.HEAD_TAG.Length + usrname.Length + 20 + 20 + 3;
                     start_offset = start_offset + (2 * 84);
-                    header_size = (6) + 3;
+                    header_size = DBConstants.VER_HEAD.Length + 3;
                     byte[] bin2 = new byte[header_size];
                     if ((pfile.Seek(start_offset, SeekOrigin.Begin) == start_offset))
                     {
                         if (pfile.Read(bin2, 0, (int)header_size) == header_size)
                         {
                             szTemp = Encoding.UTF8.GetString(bin2);
-                            if (!szTemp.Contains((":IBVER")))
+                            if (!szTemp.Contains(DBConstants.VER_HEAD))
                             {
                                 lVersionNo = 1;
                             }
                             else
                             {
-                                lVersionNo = Int64.Parse(szTemp.Substring(6));
+                                lVersionNo = Int64.Parse(szTemp.Substring(DBConstants.VER_HEAD.Length));
                             }
                         }
                     }
@@ -3487,7 +3485,7 @@ namespace SqliteDatabase
                     status = 0;
                     /* read the content of chk file */
 
-                    header_size = (7) + usrname.Length + 20 + 20 + 3;
+                    header_size = DBConstants.HEAD_TAG.Length + usrname.Length + 20 + 20 + 3;
                     byte[] bin = new byte[header_size];
 
                     if (pchkfile != null)
@@ -3495,7 +3493,7 @@ namespace SqliteDatabase
                         if ((pchkfile.Read(bin, 0, (int)header_size) == header_size))
                         {
                             szTemp = Encoding.UTF8.GetString(bin);
-                            if (szTemp.Contains(("IB_HEAD")))
+                            if (szTemp.Contains(DBConstants.HEAD_TAG))
                             {
                                 if (GetHeaderDetailsForPortable(szTemp, szTemp2, ref file_size, ref size_chk))
                                     status = 1;
@@ -3509,22 +3507,22 @@ namespace SqliteDatabase
                     }
 
                     j = 1;
-                    start_offset = (7) + usrname.Length + 20 + 20 + 3;
+                    start_offset = DBConstants.HEAD_TAG.Length + usrname.Length + 20 + 20 + 3;
                     start_offset = start_offset + (2 * 84);
-                    header_size = (6) + 3;
+                    header_size = DBConstants.VER_HEAD.Length + 3;
                     byte[] bin1 = new byte[header_size];
                     if ((pfile.Seek(start_offset, SeekOrigin.Begin) == start_offset))
                     {
                         if ((pfile.Read(bin1, 0, (int)header_size) == header_size))
                         {
                             szTemp = Encoding.UTF8.GetString(bin1);
-                            if (!szTemp.Contains((":IBVER")))
+                            if (!szTemp.Contains(DBConstants.VER_HEAD))
                             {
                                 lVersionNo = 1;
                             }
                             else
                             {
-                                lVersionNo = Int64.Parse(szTemp.Substring(6));
+                                lVersionNo = Int64.Parse(szTemp.Substring(DBConstants.VER_HEAD.Length));
                             }
                         }
                     }
@@ -3632,45 +3630,45 @@ namespace SqliteDatabase
         /// <summary>
         /// True when the name ends with a thumbnail suffix (_THINT, _THSML, _THTIN, _THVID). The
         /// suffix must close the name: "a_THINT" matches, "a_THINT.x" does not. Only the first
-        /// match of each suffix is checked, and sufix is not cleared between checks.
+        /// match of each suffix is checked, and suffix is not cleared between checks.
         /// </summary>
         private bool IsThumbnailFile(string fname)
         {
-            string sufix = string.Empty;
+            string suffix = string.Empty;
 
-            int val = fname.IndexOf(("_THINT"));
+            int val = fname.IndexOf(DBConstants.INTERMEDIATE_THUMB_STRING);
             if (val != -1)
             {
-                sufix = fname.Substring(val);
+                suffix = fname.Substring(val);
             }
-            if (sufix != string.Empty && sufix.Length == "_THINT".Length)
+            if (suffix != string.Empty && suffix.Length == DBConstants.INTERMEDIATE_THUMB_STRING.Length)
             {
                 return true;
             }
-            val = fname.IndexOf(("_THSML"));
+            val = fname.IndexOf(DBConstants.SMALL_THUMB_STRING);
             if (val != -1)
             {
-                sufix = fname.Substring(val);
+                suffix = fname.Substring(val);
             }
-            if (sufix != string.Empty && sufix.Length == "_THSML".Length)
+            if (suffix != string.Empty && suffix.Length == DBConstants.SMALL_THUMB_STRING.Length)
             {
                 return true;
             }
-            val = fname.IndexOf(("_THTIN"));
+            val = fname.IndexOf(DBConstants.TINY_THUMB_STRING);
             if (val != -1)
             {
-                sufix = fname.Substring(val);
+                suffix = fname.Substring(val);
             }
-            if (sufix != string.Empty && sufix.Length == "_THTIN".Length)
+            if (suffix != string.Empty && suffix.Length == DBConstants.TINY_THUMB_STRING.Length)
             {
                 return true;
             }
-            val = fname.IndexOf(("_THVID"));
+            val = fname.IndexOf(DBConstants.VIDEO_THUMB_STRING);
             if (val != -1)
             {
-                sufix = fname.Substring(val);
+                suffix = fname.Substring(val);
             }
-            if (sufix != string.Empty && sufix.Length == "_THVID".Length)
+            if (suffix != string.Empty && suffix.Length == DBConstants.VIDEO_THUMB_STRING.Length)
             {
                 return true;
             }
@@ -3723,28 +3721,28 @@ namespace SqliteDatabase
         {
             string fullname = string.Empty;
 
-            fullname = string.Format("{0}{1}", fname, "_THINT");
+            fullname = string.Format("{0}{1}", fname, DBConstants.INTERMEDIATE_THUMB_STRING);
             System.IO.FileInfo check = new System.IO.FileInfo(fullname);
             if (check.Exists)
             {
                 return true;
             }
 
-            fullname = string.Format("{0}{1}", fname, "_THSML");
+            fullname = string.Format("{0}{1}", fname, DBConstants.SMALL_THUMB_STRING);
             check = new System.IO.FileInfo(fullname);
             if (check.Exists)
             {
                 return true;
             }
 
-            fullname = string.Format("{0}{1}", fname, "_THTIN");
+            fullname = string.Format("{0}{1}", fname, DBConstants.TINY_THUMB_STRING);
             check = new System.IO.FileInfo(fullname);
             if (check.Exists)
             {
                 return true;
             }
 
-            fullname = string.Format("{0}{1}", fname, "_THVID");
+            fullname = string.Format("{0}{1}", fname, DBConstants.VIDEO_THUMB_STRING);
             check = new System.IO.FileInfo(fullname);
             if (check.Exists)
             {
@@ -4680,7 +4678,7 @@ namespace SqliteDatabase
                 insertStatement.Bind(7, "NA");
                 insertStatement.Bind(8, 1);
                 insertStatement.Bind(9, "Default BackupSet");
-                insertStatement.Bind(MAX_SLEEP_CNT, "0");
+                insertStatement.Bind(10, "0");
                 insertStatement.Bind(11, bImageFlag ? 1 : 0);
 
                 insertStatement.ExecuteDML();
