@@ -223,11 +223,8 @@ namespace SqliteDatabase
 
                             // The column order matters. The merge reads these 12 columns by
                             // position: 0 path, 1 lmd, 2 size, 5 file/folder flag, 6 operation,
-                            // 7–10 backup-set data, 11 thumb. The string reuses the trace variable
-                            // only to hold the SQL.
-                            sTraceMessage = string.Format(@"CREATE TABLE FILE_TABLE_TEMP(FILEPATH char(1024)primary key,FILE_LMD char(1024),FILE_SIZE __int64, ENC_METHOD char(3), ENC_PSWD char(300),FILE_OR_FOLDER integer DEFAULT 0,OPERATION_TYPE char(32),BKSET_LMD char(50), SYNC_DATE char(50),BACKUP_STATUS integer DEFAULT 0,BKSET_NAME char(50),THUMB integer DEFAULT 0);");
-
-                            Result = mDBWrapper.ExecuteDML(sTraceMessage);
+                            // 7–10 backup-set data, 11 thumb.
+                            Result = mDBWrapper.ExecuteDML(@"CREATE TABLE FILE_TABLE_TEMP(FILEPATH char(1024)primary key,FILE_LMD char(1024),FILE_SIZE __int64, ENC_METHOD char(3), ENC_PSWD char(300),FILE_OR_FOLDER integer DEFAULT 0,OPERATION_TYPE char(32),BKSET_LMD char(50), SYNC_DATE char(50),BACKUP_STATUS integer DEFAULT 0,BKSET_NAME char(50),THUMB integer DEFAULT 0);");
 
                             if (!Result.IsSuccess)
                             {
@@ -567,7 +564,7 @@ namespace SqliteDatabase
 
 
 
-                        sqlCreateStatement = string.Format(@"INSERT INTO FILE_TABLE_TEMP VALUES(?,?,?,?,?,?,?,?,?,?,?,?);");
+                        sqlCreateStatement = @"INSERT INTO FILE_TABLE_TEMP VALUES(?,?,?,?,?,?,?,?,?,?,?,?);";
                         mStatement = mDBWrapper.CompileStatement(sqlCreateStatement);
                         mDBWrapper.Initialised = 1;
                     }
@@ -676,7 +673,7 @@ namespace SqliteDatabase
 
 
                 mDBWrapper.ExecuteDML(@"begin exclusive transaction;");
-                sqlCreateStatement = string.Format(@"INSERT INTO FILE_TABLE_TEMP VALUES(?,?,?,?,?,?,?,?,?,?,?,?);");
+                sqlCreateStatement = @"INSERT INTO FILE_TABLE_TEMP VALUES(?,?,?,?,?,?,?,?,?,?,?,?);";
                 mStatement = mDBWrapper.CompileStatement(sqlCreateStatement);
 
                 mStatement.Bind(1, sourceItemPath);
@@ -737,7 +734,7 @@ namespace SqliteDatabase
                         mDBWrapper.ExecuteDML(@"begin exclusive transaction;");
 
 
-                        sqlCreateStatement = string.Format("INSERT INTO FILE_TABLE_TEMP VALUES(?,?,?,?,?,?,?,?,?,?,?,?);");
+                        sqlCreateStatement = "INSERT INTO FILE_TABLE_TEMP VALUES(?,?,?,?,?,?,?,?,?,?,?,?);";
                         mStatement_update = mDBWrapper.CompileStatement(sqlCreateStatement);
 
                         mDBWrapper.Initialised = 1;
@@ -900,7 +897,7 @@ namespace SqliteDatabase
                 }
                 else
                 {
-                    szSearchString = string.Format("SELECT ibfile.*,ibfolder.NAME FROM ibfile inner join ibfolder on ibfile.DIRID = ibfolder.DIRID order by ibfolder.NAME;");
+                    szSearchString = "SELECT ibfile.*,ibfolder.NAME FROM ibfile inner join ibfolder on ibfile.DIRID = ibfolder.DIRID order by ibfolder.NAME;";
                 }
 
                 // The query is run inside an exclusive transaction that commits before the rows
@@ -1107,7 +1104,7 @@ namespace SqliteDatabase
                                     lastSlash = lastSlash - secondlastSlash;
                                     if ((lastSlash != -1) && (secondlastSlash != -1))
                                     {
-                                        szSearchdir = string.Format(@"{0}", szDirectory.Substring((secondlastSlash + 1), (lastSlash - 1)));
+                                        szSearchdir = szDirectory.Substring(secondlastSlash + 1, lastSlash - 1);
                                     }
                                 }
                             }
@@ -1121,7 +1118,7 @@ namespace SqliteDatabase
 
                                 // Strips the surrounding quotes from the file name: "'x.txt'"
                                 // becomes "x.txt".
-                                szSearchdir = string.Format(@"{0}", szDirectory.Substring(1, szDirectory.Length - 2));
+                                szSearchdir = szDirectory.Substring(1, szDirectory.Length - 2);
                             }
 
                             szEscapedName = string.Empty;
@@ -1210,12 +1207,6 @@ namespace SqliteDatabase
                     szParentPath = szItemPath;
                     nLength = szParentPath.Length;
 
-                    string szTempname = null;
-                    szTempname = string.Format("{0}", szItemPath);
-
-
-                    szItemPath = null;
-                    szItemPath = string.Format("{0}", szTempname);
                     szLastModifiedDate = string.Copy(mQueryObj.GetFieldValue(3));
                     szSize = string.Copy(mQueryObj.GetFieldValue(4));
                     int nFileFlag = Convert.ToInt32(mQueryObj.GetFieldValue(5));
@@ -1362,27 +1353,22 @@ namespace SqliteDatabase
                         if (!flagcreateStmt)
                         {
                             //insert into folder table
-                            szTempLocalPath = null;
                             szTempLocalPath = @"INSERT INTO ibfolder (NAME, FILE_LMD, FILE_SIZE) VALUES(?,?,?)";
                             stmtDirIns = m_dbMaster.CompileStatement(szTempLocalPath);
 
                             //update into folder table
-                            szTempLocalPath = null;
                             szTempLocalPath = @"UPDATE ibfolder SET FILE_LMD=?,FILE_SIZE=? WHERE NAME=?";
                             stmtDirUp = m_dbMaster.CompileStatement(szTempLocalPath);
 
-                            szTempLocalPath = null;
                             //insert into file table
                             szTempLocalPath = @"INSERT INTO ibfile (DIRID, NAME, FILE_LMD, FILE_SIZE, FILE_OR_FOLDER, BKSET_LMD, SYNC_DATE, BACKUP_STATUS, BKSET_NAME, HASH_VALUE,THUMB) VALUES((select DIRID from ibfolder where NAME=?),?,?,?,?,?,?,?,?,?,?)";
                        
                             stmtFileIns = m_dbMaster.CompileStatement(szTempLocalPath);
 
-                            szTempLocalPath = null;
                             //update into file table
                             szTempLocalPath = @"UPDATE ibfile SET FILE_LMD=?,FILE_SIZE=?,BKSET_LMD=?,SYNC_DATE=?,BACKUP_STATUS=?,BKSET_NAME=?,THUMB=? WHERE NAME=? AND DIRID=(select DIRID  from ibfolder where NAME=?)";
                             stmtFileUp = m_dbMaster.CompileStatement(szTempLocalPath);
 
-                            szTempLocalPath = null;
                             //update into file table together with the file/folder flag
                             szTempLocalPath = @"UPDATE ibfile SET FILE_LMD=?,FILE_SIZE=?,FILE_OR_FOLDER=?,BKSET_LMD=?,SYNC_DATE=?,BACKUP_STATUS=?,BKSET_NAME=?,THUMB=? WHERE NAME=? AND DIRID=(select DIRID  from ibfolder where NAME=?)";
                             stmtFileUp_2 = m_dbMaster.CompileStatement(szTempLocalPath);
@@ -1476,7 +1462,6 @@ namespace SqliteDatabase
                 {
                     if (!flagcreateStmt)
                     {
-                        szTempLocalPath = null;
                         // Both NAME and folder are matched with LIKE, so "_" and "%" in stored
                         // names act as wildcards.
                         szTempLocalPath = @"UPDATE ibfile SET THUMB=? WHERE NAME like ? AND DIRID=(select DIRID  from ibfolder where NAME like ?)";
@@ -1652,15 +1637,12 @@ namespace SqliteDatabase
                     flagUpdtMstr = Convert.ToInt32(szTempLocalPathRename);
                     if (!flagcreateStmt)
                     {
-                        szTempLocalPath = null;
                         szTempLocalPath = @"DELETE FROM ibfile where NAME=? and DIRID IN (SELECT DIRID from ibfolder where NAME = ?)";
                         stmtFileDel_1 = m_dbMaster.CompileStatement(szTempLocalPath);
 
-                        szTempLocalPath = null;
                         szTempLocalPath = @"DELETE FROM ibfile where DIRID IN (SELECT DIRID from ibfolder where NAME like ?)";
                         stmtFileDel_2 = m_dbMaster.CompileStatement(szTempLocalPath);
 
-                        szTempLocalPath = null;
                         // A folder row is removed only when no ibfile row still points to it. A
                         // folder that holds files outside the deleted prefix is kept.
                         szTempLocalPath = @"DELETE FROM ibfolder WHERE DIRID IN (SELECT DIRID from ibfolder where NAME like ?) AND DIRID NOT IN (SELECT distinct(DIRID) from ibfile)";
@@ -2043,7 +2025,7 @@ namespace SqliteDatabase
                     if (errorCode != 0)
                         errorCode = DBConstants.MASTER_DATABASE_DOESNOT_EXITS;
 
-                    szTraceMessage = string.Format(@"[ERROR]..db does not exist");
+                    szTraceMessage = @"[ERROR]..db does not exist";
                     WriteTrace(szTraceMessage);
 
                     return false;
@@ -2210,7 +2192,6 @@ namespace SqliteDatabase
                     // Strips the outer quotes: "'/a/x'" becomes "/a/x".
                     itemPath = itemPath.Remove(itemPath.Length - 1).Remove(0, 1);
                     sSize = mQueryObj.GetFieldValue(4);
-                    int operatingSystemType = itemPath.Length;
 
                     lastModifiedDate = mQueryObj.GetFieldValue(3);
                     // Field 7 is SYNC_DATE in the ibfile column order.
@@ -2267,7 +2248,6 @@ namespace SqliteDatabase
 
                     itemPath = itemPath.Remove(itemPath.Length - 1).Remove(0, 1);
                     sSize = mQueryObj.GetFieldValue(4);
-                    int operatingSystemType = itemPath.Length;
 
                     sLastModifiedDate = mQueryObj.GetFieldValue(3);
                     syncDate = mQueryObj.GetFieldValue(7);
@@ -2324,7 +2304,7 @@ namespace SqliteDatabase
                     if (nErrorCode != 0)
                         nErrorCode = DBConstants.MASTER_DATABASE_DOESNOT_EXITS;
 
-                    sTraceMessage = string.Format(@"[ERROR]..ExecuteSqliteQuery.. db does not exist");
+                    sTraceMessage = @"[ERROR]..ExecuteSqliteQuery.. db does not exist";
                     WriteTrace(sTraceMessage);
 
                     ifSuccess = false;
@@ -2405,7 +2385,7 @@ namespace SqliteDatabase
                     if (nErrorCode != 0)
                         nErrorCode = DBConstants.MASTER_DATABASE_DOESNOT_EXITS;
 
-                    sTraceMessage = string.Format(@"[ERROR]..ExecuteSqliteQuery.. db does not exist");
+                    sTraceMessage = @"[ERROR]..ExecuteSqliteQuery.. db does not exist";
                     WriteTrace(sTraceMessage);
 
                     ifSuccess = false;
@@ -3090,7 +3070,7 @@ namespace SqliteDatabase
             DirectoryInfo dir;
             string szTempPath = string.Empty;
             string szTemp;
-            string szTemp1 = string.Empty;
+            string szItemPath = string.Empty;
             string szLocalFName = string.Empty;
             string szFTime;
             FileInfo[] fileInfos;
@@ -3100,7 +3080,7 @@ namespace SqliteDatabase
             int count = 0;
             string szChkExt = string.Empty;
             string filestatus;
-            string buffertogetptype;
+            string szUserVerPath;
 
             try
             {
@@ -3136,9 +3116,9 @@ namespace SqliteDatabase
                                 }
 
                             }
-                            szTemp1 = string.Format("{0}{1}", szLocalFName, fninfo.Name);
-                            buffertogetptype = string.Format(@"{0}{1}{2}", szLocalFName, userName, @".ver");
-                            if (string.Compare(buffertogetptype, szTemp1) != 0)
+                            szItemPath = string.Format("{0}{1}", szLocalFName, fninfo.Name);
+                            szUserVerPath = string.Format(@"{0}{1}{2}", szLocalFName, userName, @".ver");
+                            if (string.Compare(szUserVerPath, szItemPath) != 0)
                             {
                                 // The extension starts at the first dot, so "a.b.chk" gives
                                 // ".b.chk". A name without a dot keeps the extension of the
@@ -3153,7 +3133,7 @@ namespace SqliteDatabase
                                     szExtension.CompareTo((".ibds")) != 0 &&
                                     szExtension.CompareTo((".ibds_temp")) != 0 &&
                                     szExtension.IndexOf(DBConstants.POSTFIX_BACKUP_CHK) == -1 &&
-                                    szExtension.IndexOf(DBConstants.IB_VERSION) == -1 && !IsThumbnailFile(szTemp1))
+                                    szExtension.IndexOf(DBConstants.IB_VERSION) == -1 && !IsThumbnailFile(szItemPath))
                                 {
                                     int chkdotpos = fninfo.Name.IndexOf(DBConstants.POSTFIX_BACKUP_CHK);
                                     if (chkdotpos != -1)
@@ -3166,11 +3146,11 @@ namespace SqliteDatabase
                                     szFTime = fninfo.LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
                                     if (szChkExt == string.Empty)
                                     {//normal file
-                                        FillFileInfoToDB(PortableRoot, szTemp1, userName, stmtFileIns, stmtFileUp, stmtDirIns, stmtDirUp, szFTime);
+                                        FillFileInfoToDB(PortableRoot, szItemPath, userName, stmtFileIns, stmtFileUp, stmtDirIns, stmtDirUp, szFTime);
                                     }
                                     else if (szChkExt != string.Empty && string.Compare(szChkExt, DBConstants.POSTFIX_BACKUP_CHK) == 0)
                                     {//checkpoint copy
-                                        FillFileInfoToDB(PortableRoot, szTemp1, userName, stmtFileIns, stmtFileUp, stmtDirIns, stmtDirUp, fninfo.LastWriteTime.ToString());
+                                        FillFileInfoToDB(PortableRoot, szItemPath, userName, stmtFileIns, stmtFileUp, stmtDirIns, stmtDirUp, fninfo.LastWriteTime.ToString());
                                     }
                                 }
                             }
@@ -3189,18 +3169,18 @@ namespace SqliteDatabase
                         {
                             // The folder path ends with a backslash, and so do the names that the
                             // user.ver, LDBNEW and IBCOMMON checks below compare it with.
-                            szTemp1 = string.Format(@"{0}{1}\", szLocalFName, dnfolder.Name);
-                            buffertogetptype = string.Format(@"{0}{1}{2}\", szLocalFName, userName, @".ver");
-                            if (string.Compare(buffertogetptype, szTemp1) != 0)
+                            szItemPath = string.Format(@"{0}{1}\", szLocalFName, dnfolder.Name);
+                            szUserVerPath = string.Format(@"{0}{1}{2}\", szLocalFName, userName, @".ver");
+                            if (string.Compare(szUserVerPath, szItemPath) != 0)
                             {
                                 szTimecheck = string.Format(@"{0}{1}\", PortableRoot, "LDBNEW");
-                                if (string.Compare(szTimecheck, szTemp1) != 0)
+                                if (string.Compare(szTimecheck, szItemPath) != 0)
                                 {
                                     szTimecheck = string.Format(@"{0}{1}\", PortableRoot, "IBCOMMON");
-                                    if (string.Compare(szTimecheck, szTemp1) != 0)
+                                    if (string.Compare(szTimecheck, szItemPath) != 0)
                                     {
                                         szTimecheck = dnfolder.LastWriteTime.ToString("yyyy/MM/dd HH:mm:ss");
-                                        string szDirName = szTemp1.Substring(PortableRoot.Length);
+                                        string szDirName = szItemPath.Substring(PortableRoot.Length);
 
                                         szDirName = ConvertToUnixPath(szDirName);
 
@@ -3209,7 +3189,7 @@ namespace SqliteDatabase
                                         // files look up their DIRID.
                                         InsertInToDatabase(szDirName, szTimecheck, 0, stmtDirIns, stmtDirUp, String.Empty, false, -1);
 
-                                        EnumAndCreateDB(PortableRoot, userName, szDatabaseDirPath, szTemp1, szMainDBName, stmtFileIns, stmtDirIns, stmtDirUp, stmtFileUp, filepath);
+                                        EnumAndCreateDB(PortableRoot, userName, szDatabaseDirPath, szItemPath, szMainDBName, stmtFileIns, stmtDirIns, stmtDirUp, stmtFileUp, filepath);
                                     }
                                 }
                             }
@@ -3376,10 +3356,10 @@ namespace SqliteDatabase
         private int FillFileInfoToDB(string PortableRoot, string local_fname, string usrname, SqliteStatement stmtFileIns, SqliteStatement stmtFileUp, SqliteStatement stmtDirIns, SqliteStatement stmtDirUp, string ftLastWriteTime)
         {
             string szTemp = string.Empty;
-            string szTemp2 = string.Empty;
+            string szWrittenUserName = string.Empty;
             string szTempPath = string.Empty;
-            string szTemp5 = string.Empty;
-            string szTemp6 = string.Empty;
+            string szFileName = string.Empty;
+            string szDirPath = string.Empty;
             int status = 0;
             int j = 0;
             FileStream pfile = null;
@@ -3495,7 +3475,7 @@ namespace SqliteDatabase
                             szTemp = Encoding.UTF8.GetString(bin);
                             if (szTemp.Contains(DBConstants.HEAD_TAG))
                             {
-                                if (GetHeaderDetailsForPortable(szTemp, szTemp2, ref file_size, ref size_chk))
+                                if (GetHeaderDetailsForPortable(szTemp, szWrittenUserName, ref file_size, ref size_chk))
                                     status = 1;
                             }
                         }
@@ -3540,30 +3520,30 @@ namespace SqliteDatabase
                     // Keeps one character before the root-relative part, so the path starts with
                     // its separator. For example, root "D:\\b\\" and "D:\\b\\x\\f.txt" give
                     // "\\x\\f.txt", which becomes "/x/f.txt".
-                    szTemp5 = local_fname.Substring(PortableRoot.Length - 1);
-                    szTempPath = szTemp5;
+                    szFileName = local_fname.Substring(PortableRoot.Length - 1);
+                    szTempPath = szFileName;
                     string szPRoot = ConvertToUnixPath(szTempPath);
                     if (!szPRoot.Trim().EndsWith("/"))
                     {
                         int lastSlash = szPRoot.LastIndexOf('/');
                         if (lastSlash != -1)
                         {
-                            szTemp5 = "'" + szPRoot.Substring(lastSlash + 1) + "'";
-                            szTemp6 = szPRoot.Substring(0, lastSlash);
-                            szTemp6 = "'" + szTemp6 + "/'";
+                            szFileName = "'" + szPRoot.Substring(lastSlash + 1) + "'";
+                            szDirPath = szPRoot.Substring(0, lastSlash);
+                            szDirPath = "'" + szDirPath + "/'";
                         }
                     }
 
                     // Files directly under the root first get a folder row for "'/'". After that
                     // the root marker becomes a backslash, which InsertInToDatabase maps back to
                     // "'/'" for the file row.
-                    if (szTemp6.Equals("'/'"))
+                    if (szDirPath.Equals("'/'"))
                     {
-                        InsertInToDatabase(szTemp5, ftLastWriteTime, file_size, stmtDirIns, stmtDirUp, szTemp6, bImageFlag, Convert.ToInt32(lVersionNo));
-                        szTemp6 = @"\";
+                        InsertInToDatabase(szFileName, ftLastWriteTime, file_size, stmtDirIns, stmtDirUp, szDirPath, bImageFlag, Convert.ToInt32(lVersionNo));
+                        szDirPath = @"\";
                     }
 
-                    InsertInToDatabase(szTemp5, ftLastWriteTime, file_size, stmtFileIns, stmtFileUp, szTemp6, bImageFlag, Convert.ToInt32(lVersionNo));
+                    InsertInToDatabase(szFileName, ftLastWriteTime, file_size, stmtFileIns, stmtFileUp, szDirPath, bImageFlag, Convert.ToInt32(lVersionNo));
                 }
 
                 if (pfile != null)
@@ -3761,26 +3741,26 @@ namespace SqliteDatabase
         private int WriteTrace(string traceMessage)
         {
 
-            string buffer1 = string.Empty;
-            string buffer2 = string.Empty;
+            string strTraceLine = string.Empty;
+            string strTraceFile = string.Empty;
             int retValue;
 
             try
             {
-                buffer1 = string.Format("[{0:D2}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}] ", DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-                buffer1 = string.Format("{0} {1} \n", buffer1, traceMessage);
+                strTraceLine = string.Format("[{0:D2}/{1:D2}/{2:D2} {3:D2}:{4:D2}:{5:D2}] ", DateTime.Now.Day, DateTime.Now.Month, DateTime.Now.Year, DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                strTraceLine = string.Format("{0} {1} \n", strTraceLine, traceMessage);
 
-                buffer2 = strAppPath;
-                if (buffer2.Trim().EndsWith(@"\"))
+                strTraceFile = strAppPath;
+                if (strTraceFile.Trim().EndsWith(@"\"))
                 {
                     DirectoryInfo di = new DirectoryInfo(strAppPath);
                     if (di.Exists)
                     {
-                        buffer2 = string.Format(@"{0}IBCOMMON\TraceLdb.txt", strAppPath);
+                        strTraceFile = string.Format(@"{0}IBCOMMON\TraceLdb.txt", strAppPath);
                     }
                     else
                     {
-                        buffer2 = string.Format(@"{0}TraceLdb.txt", strAppPath);
+                        strTraceFile = string.Format(@"{0}TraceLdb.txt", strAppPath);
                     }
                 }
                 else
@@ -3788,18 +3768,18 @@ namespace SqliteDatabase
                     FileInfo di = new FileInfo(strAppPath);
                     if (di.Exists)
                     {
-                        buffer2 = string.Format(@"{0}IBCOMMON\TraceLdb.txt", strAppPath);
+                        strTraceFile = string.Format(@"{0}IBCOMMON\TraceLdb.txt", strAppPath);
                     }
                     else
                     {
-                        buffer2 = string.Format(@"{0}TraceLdb.txt", strAppPath);
+                        strTraceFile = string.Format(@"{0}TraceLdb.txt", strAppPath);
                     }
                 }
 
-                GetFileSize_LDB(buffer2);
+                GetFileSize_LDB(strTraceFile);
 
-                StreamWriter writer = new StreamWriter(buffer2, true, Encoding.UTF8);
-                writer.WriteLine(buffer1);
+                StreamWriter writer = new StreamWriter(strTraceFile, true, Encoding.UTF8);
+                writer.WriteLine(strTraceLine);
                 writer.Close();
                 retValue = 1;
 
@@ -3813,8 +3793,8 @@ namespace SqliteDatabase
             }
             finally
             {
-                buffer1 = string.Empty;
-                buffer2 = string.Empty;
+                strTraceLine = string.Empty;
+                strTraceFile = string.Empty;
             }
 
         }
@@ -4142,15 +4122,15 @@ namespace SqliteDatabase
             string itemString = null;
 
             string szSearchdir = null;
-            string serachPattern1 = searchPattern;
-            string serachPath = relativePath;
+            string likePattern = searchPattern;
+            string searchPath = relativePath;
             string strResultLimit = sizeLimit;
 
             int nItemCount = 0;
             int iResultsCount = int.Parse(sizeLimit);
             int processedCount = 0;
             int maxRowId = 0;
-            int itemSatus = 0;
+            int itemStatus = 0;
             int currentMaxRowId = int.Parse(rowIndex);
 
             StreamWriter fOutputFile = null;
@@ -4161,13 +4141,13 @@ namespace SqliteDatabase
 
                 // Turns shell wildcards into LIKE wildcards and adds "%" at both ends, so "*.jpg"
                 // becomes "%.jpg%". An empty pattern throws at the index check.
-                serachPattern1 = serachPattern1.Replace("*", "%");
-                serachPattern1 = serachPattern1.Replace('?', '_');
+                likePattern = likePattern.Replace("*", "%");
+                likePattern = likePattern.Replace('?', '_');
 
-                if(serachPattern1[0] != '%')
-                    serachPattern1 = "%" + serachPattern1;
-                if(serachPattern1[serachPattern1.Length-1] != '%')
-                    serachPattern1 = serachPattern1 + "%";
+                if(likePattern[0] != '%')
+                    likePattern = "%" + likePattern;
+                if(likePattern[likePattern.Length-1] != '%')
+                    likePattern = likePattern + "%";
 
                 // Switches LIKE to case-insensitive for searches only. An exception skips the
                 // switch back, and the connection is left case-insensitive.
@@ -4179,7 +4159,7 @@ namespace SqliteDatabase
                         {
                           // The folder page is taken with OFFSET and advances by the limit on each
                           // pass. Rows dropped by ScanSubfolderName still use up OFFSET slots.
-                          szSearchString = "SELECT NAME,FILE_SIZE,FILE_LMD,rowid FROM ibfolder where NAME LIKE \"\'" + EscapeDoubleQuotes(relativePath) + EscapeDoubleQuotes(serachPattern1) + "\" ORDER BY NAME LIMIT " + sizeLimit + " OFFSET " + currentMaxRowId.ToString();
+                          szSearchString = "SELECT NAME,FILE_SIZE,FILE_LMD,rowid FROM ibfolder where NAME LIKE \"\'" + EscapeDoubleQuotes(relativePath) + EscapeDoubleQuotes(likePattern) + "\" ORDER BY NAME LIMIT " + sizeLimit + " OFFSET " + currentMaxRowId.ToString();
                             mDBWrapper.ExecuteDML("begin exclusive transaction;");
 
                             mQueryObj = mDBWrapper.ExecuteQuery(szSearchString);
@@ -4254,7 +4234,7 @@ namespace SqliteDatabase
 
                     while (iResultsCount > 0)
                     {
-                    szSearchString = @"SELECT ibfolder.NAME, ibfile.NAME, ibfile.FILE_SIZE, ibfile.FILE_LMD, ibfile.rowid, ibfile.FILE_OR_FOLDER FROM ibfolder INNER JOIN ibfile on ibfile.DIRID = ibfolder.DIRID where (ibfile.NAME LIKE """ + EscapeDoubleQuotes(serachPattern1) + @""" AND ibfolder.DIRID IN (select DIRID from ibfolder WHERE NAME LIKE ""'" + EscapeDoubleQuotes(serachPath) + @"%"")) AND ibfile.FILE_LMD <> '0000/00/00 00:00:00' AND ibfile.rowid >" + maxRowId + " ORDER BY ibfile.rowid LIMIT " + strResultLimit;
+                    szSearchString = @"SELECT ibfolder.NAME, ibfile.NAME, ibfile.FILE_SIZE, ibfile.FILE_LMD, ibfile.rowid, ibfile.FILE_OR_FOLDER FROM ibfolder INNER JOIN ibfile on ibfile.DIRID = ibfolder.DIRID where (ibfile.NAME LIKE """ + EscapeDoubleQuotes(likePattern) + @""" AND ibfolder.DIRID IN (select DIRID from ibfolder WHERE NAME LIKE ""'" + EscapeDoubleQuotes(searchPath) + @"%"")) AND ibfile.FILE_LMD <> '0000/00/00 00:00:00' AND ibfile.rowid >" + maxRowId + " ORDER BY ibfile.rowid LIMIT " + strResultLimit;
 
                         mDBWrapper.ExecuteDML("begin exclusive transaction;");
 
@@ -4297,7 +4277,7 @@ namespace SqliteDatabase
                             szFilename = mQueryObj.GetFieldValue(2);
                             szParentPath = mQueryObj.GetFieldValue(3);
                             szSearchdir = mQueryObj.GetFieldValue(4);
-                            itemSatus = int.Parse(mQueryObj.GetFieldValue(5));
+                            itemStatus = int.Parse(mQueryObj.GetFieldValue(5));
                             //copy row id
                             if (maxRowId < int.Parse(mQueryObj.GetFieldValue(4)))
                                 maxRowId = int.Parse(mQueryObj.GetFieldValue(4));
@@ -4311,12 +4291,12 @@ namespace SqliteDatabase
 
 
                             // Drops the leading "/" from the reported path.
-                            szSearchString = string.Format(@"{0}", szDirectory.Substring(1, szDirectory.Length-1));
+                            szSearchString = szDirectory.Substring(1, szDirectory.Length-1);
                             szEscapedName = string.Empty;
 
                             ReplaceItemsForXML(szSearchString, out szEscapedName);
 
-                           itemString = @"<item restype=""F"" size=""" + szFilename + @""" mod_time=""" + szParentPath + @""" ref_id="""+szSearchdir+@""" fname=""" + szEscapedName + @""" file_ver=""" + itemSatus + @"""/>" + '\n';
+                           itemString = @"<item restype=""F"" size=""" + szFilename + @""" mod_time=""" + szParentPath + @""" ref_id="""+szSearchdir+@""" fname=""" + szEscapedName + @""" file_ver=""" + itemStatus + @"""/>" + '\n';
 
                             fOutputFile.WriteLine(itemString);
 
@@ -4365,7 +4345,7 @@ namespace SqliteDatabase
 
             int i = -1;
 
-            SqliteQueryResult MobjQueryrslt = null;
+            SqliteQueryResult queryResult = null;
 
             try
             {
@@ -4379,20 +4359,20 @@ namespace SqliteDatabase
 
                     mDBWrapper.ExecuteDML("begin exclusive transaction;");
 
-                    MobjQueryrslt = mDBWrapper.ExecuteQuery(szSearchString);
+                    queryResult = mDBWrapper.ExecuteQuery(szSearchString);
 
                     mDBWrapper.ExecuteDML("commit transaction;");
-                    if (MobjQueryrslt.EOF())
+                    if (queryResult.EOF())
                     {
                         return false;
                     }
                     else
                     {
-                        itemPath = MobjQueryrslt.GetFieldValue(0).Remove(MobjQueryrslt.GetFieldValue(0).Length - 1) + MobjQueryrslt.GetFieldValue(1).Remove(0, 1);
+                        itemPath = queryResult.GetFieldValue(0).Remove(queryResult.GetFieldValue(0).Length - 1) + queryResult.GetFieldValue(1).Remove(0, 1);
                         itemPath = itemPath.Remove(itemPath.Length - 1).Remove(0, 1);
-                        sSize = MobjQueryrslt.GetFieldValue(2);
-                        lastModifiedDate = MobjQueryrslt.GetFieldValue(3);
-                        syncDate = MobjQueryrslt.GetFieldValue(4);
+                        sSize = queryResult.GetFieldValue(2);
+                        lastModifiedDate = queryResult.GetFieldValue(3);
+                        syncDate = queryResult.GetFieldValue(4);
                     }
 
                 }
@@ -4408,8 +4388,8 @@ namespace SqliteDatabase
             }
             finally
             {
-                if (MobjQueryrslt != null)
-                    MobjQueryrslt.FinalizeStmt();
+                if (queryResult != null)
+                    queryResult.FinalizeStmt();
             }
 
             return true;
