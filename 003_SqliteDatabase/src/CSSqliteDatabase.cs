@@ -26,13 +26,13 @@ namespace SqliteDatabase
             // 10.
             IntPtr queryPtr = StringToPointer(query);
 
-            IntPtr dummyPtr = IntPtr.Zero;
+            IntPtr tailPtr = IntPtr.Zero;
             SqliteDefinitions.sqlite3_prepare_v2(
                 m_DB,
                 queryPtr,
                 GetPointerLength(queryPtr),
                 out pStmt,
-                out dummyPtr);
+                out tailPtr);
             SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, queryPtr);
             queryPtr = IntPtr.Zero;
             return pStmt;
@@ -49,23 +49,23 @@ namespace SqliteDatabase
             string szSQL = string.Empty;
             int nFieldValue = -1;
 
-            SqliteQueryResult intSelectQueryResult = null;
+            SqliteQueryResult selectQueryResult = null;
             if (nCheckExtraColumn == 1)
             {
                 // Single quotes are doubled so the name stays inside the string literal; a null
                 // name becomes an empty name.
                 szSQL = "select count(*) from sqlite_master where type ='table' and name ='" + (tableName ?? string.Empty).Replace("'", "''") + "';";
-                intSelectQueryResult = this.ExecuteQuery(szSQL);
+                selectQueryResult = this.ExecuteQuery(szSQL);
 
                 // Both checks must hold to bail out, so an empty result that still reports a
                 // column goes on to read field 0.
-                if (intSelectQueryResult.EOF() && intSelectQueryResult.FieldsCount < 1)
+                if (selectQueryResult.EOF() && selectQueryResult.FieldsCount < 1)
                 {
-                    intSelectQueryResult.FinalizeStmt();
+                    selectQueryResult.FinalizeStmt();
                     return -1;
                 }
-                string value = intSelectQueryResult.GetFieldValue(0);
-                intSelectQueryResult.FinalizeStmt();
+                string value = selectQueryResult.GetFieldValue(0);
+                selectQueryResult.FinalizeStmt();
 
                 // The count comes back as text and is parsed here; an empty value makes
                 // Convert.ToInt32 throw.
@@ -77,13 +77,13 @@ namespace SqliteDatabase
                 // identifier in both the select and the ALTER statements.
                 string quotedName = "\"" + (tableName ?? string.Empty).Replace("\"", "\"\"") + "\"";
                 szSQL = "select * from " + quotedName + ";";
-                intSelectQueryResult = this.ExecuteQuery(szSQL);
+                selectQueryResult = this.ExecuteQuery(szSQL);
 
                 // A failed select returns the default result, whose column count is 0, so a
                 // missing table returns -1 here.
-                if (intSelectQueryResult.FieldsCount < 1)
+                if (selectQueryResult.FieldsCount < 1)
                 {
-                    intSelectQueryResult.FinalizeStmt();
+                    selectQueryResult.FinalizeStmt();
                     return -1;
                 }
 
@@ -92,25 +92,25 @@ namespace SqliteDatabase
                 nFieldValue = tableName.CompareTo("FILE_TABLE_TEMP") == 0 ? 7 : 6;
                 // Only the exact pre-upgrade column count triggers the ALTERs; once the two
                 // columns exist the count is 8 or 9 and nothing is added again.
-                if (intSelectQueryResult.FieldsCount == nFieldValue)
+                if (selectQueryResult.FieldsCount == nFieldValue)
                 {
                     // The select is finalized first, so the table is not locked by it. ALTER is
                     // run through ExecuteQuery, so it runs on the first step; the returned
                     // result is finalized at once to release the statement.
-                    intSelectQueryResult.FinalizeStmt();
+                    selectQueryResult.FinalizeStmt();
                     szSQL = string.Format("ALTER TABLE {0} ADD COLUMN BKSET_LMD char(50) " +
                     "DEFAULT 'NA';", quotedName);
-                    intSelectQueryResult = this.ExecuteQuery(szSQL);
-                    intSelectQueryResult.FinalizeStmt();
+                    selectQueryResult = this.ExecuteQuery(szSQL);
+                    selectQueryResult.FinalizeStmt();
 
                     szSQL = string.Format("ALTER TABLE {0} ADD COLUMN SYNC_DATE char(50) " +
                         "DEFAULT 'NA';", quotedName);
-                    intSelectQueryResult = this.ExecuteQuery(szSQL);
-                    intSelectQueryResult.FinalizeStmt();
+                    selectQueryResult = this.ExecuteQuery(szSQL);
+                    selectQueryResult.FinalizeStmt();
 
                     return 1;
                 }
-                intSelectQueryResult.FinalizeStmt();
+                selectQueryResult.FinalizeStmt();
             }
             return 1;
         }
@@ -126,7 +126,7 @@ namespace SqliteDatabase
             IntPtr queryPtr = StringToPointer(query);
             int result = -1;
             DBResult sqlResult = null;
-            bool falsy = false;
+            bool bIsSuccess = false;
             string strError = string.Empty;
 
             try
@@ -140,12 +140,12 @@ namespace SqliteDatabase
                     queryPtr = IntPtr.Zero;
                     if (result == (int)Result.OK)
                     {
-                        falsy = true;
+                        bIsSuccess = true;
                         result = SqliteDefinitions.sqlite3_changes(m_DB);
                     }
                     else
                     {
-                        falsy = false;
+                        bIsSuccess = false;
                         result = (int)Result.ERROR;
                         // The engine allocated the message, so it is freed with sqlite3_free.
                         strError = CSSqliteDatabase.PointerToString(error);
@@ -157,9 +157,9 @@ namespace SqliteDatabase
                     SqliteDefinitions.HeapFree(SqliteDefinitions.GetProcessHeap(), 0, queryPtr);
                     queryPtr = IntPtr.Zero;
                     result = (int)Result.MISUSE;
-                    falsy = false;
+                    bIsSuccess = false;
                 }
-                sqlResult = new DBResult(result, strError, falsy);
+                sqlResult = new DBResult(result, strError, bIsSuccess);
             }
             catch (Exception ex)
             {
@@ -183,7 +183,7 @@ namespace SqliteDatabase
             nRetval = SqliteDefinitions.sqlite3_step(pStatement);
             // A statement that finished with DONE, such as DDL or an empty select, is returned
             // already at EOF.
-            bool isEof = (nRetval == (int)Result.ROW) ? false : true;
+            bool isEof = nRetval != (int)Result.ROW;
             if (nRetval == (int)Result.DONE || nRetval == (int)Result.ROW)
             {
                 return new SqliteQueryResult(m_DB, pStatement, isEof);
@@ -232,9 +232,7 @@ namespace SqliteDatabase
                 }
                 else
                 {
-                    string strErrVal = string.Empty;
-                    strErrVal = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(m_DB));
-                    this.LastError = strErrVal;
+                    this.LastError = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(m_DB));
                 }
                 return retval;
             }
@@ -321,9 +319,7 @@ namespace SqliteDatabase
 
             if (result != (int)Result.OK)
             {
-                string strErrVal = string.Empty;
-                strErrVal = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(m_DB));
-                this.LastError = strErrVal;
+                this.LastError = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(m_DB));
                 // The engine hands back a handle even when the open fails; it is closed so that
                 // later calls see no open connection.
                 SqliteDefinitions.sqlite3_close(m_DB);
@@ -406,9 +402,7 @@ namespace SqliteDatabase
 
             Encoding encoding = Encoding.UTF8;
 
-            IntPtr stringPtr = pointerToConvert;
-
-            int stringLength = GetPointerLength(stringPtr);
+            int stringLength = GetPointerLength(pointerToConvert);
             byte[] stringBytes = new byte[stringLength];
 
             Marshal.Copy(pointerToConvert, stringBytes, 0, stringLength);

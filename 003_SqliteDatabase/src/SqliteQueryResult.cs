@@ -111,22 +111,18 @@ namespace SqliteDatabase
             this.CheckVM();
 
             int nType = SqliteDefinitions.sqlite3_column_type(this.virtualMachinePtr, fieldIndex);
-            object[] objArray = new object[1];
-            int num2 = nType;
-            switch (num2)
+            switch (nType)
             {
                 case (int)SqliteTypes.INTEGER:
                     return CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_column_text(this.virtualMachinePtr, fieldIndex)); 
 
                 case (int)SqliteTypes.FLOAT:
-                    objArray[0] = SqliteDefinitions.sqlite3_column_double(this.virtualMachinePtr, fieldIndex);
-                    return Convert.ToString(objArray[0]);
+                    return Convert.ToString(SqliteDefinitions.sqlite3_column_double(this.virtualMachinePtr, fieldIndex));
 
                 case (int)SqliteTypes.SQLITE3_TEXT:
                     return CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_column_text(this.virtualMachinePtr, fieldIndex));
 
                 default:
-                    objArray[0] = "NA";
                     return "";
             }
         }

@@ -39,7 +39,7 @@ namespace SqliteDatabase
                 {
                     // Must be read before reset, since later calls on the connection can change
                     // it.
-                    int iTemp = SqliteDefinitions.sqlite3_changes(this.mDatabasePtr);
+                    int nChanges = SqliteDefinitions.sqlite3_changes(this.mDatabasePtr);
 
                     result = SqliteDefinitions.sqlite3reset(this.mVirtualMachinePtr);
                     if (result != (int)Result.OK)
@@ -47,7 +47,7 @@ namespace SqliteDatabase
                         strErrVal = CSSqliteDatabase.PointerToString(SqliteDefinitions.sqlite3_errmsg(this.mDatabasePtr));
                     }
                     SqliteDefinitions.clear_bindings(this.mVirtualMachinePtr);
-                    return iTemp;
+                    return nChanges;
                 }
 
                 result = SqliteDefinitions.sqlite3reset(this.mVirtualMachinePtr);
@@ -127,11 +127,9 @@ namespace SqliteDatabase
         {
             try
             {
-                UTF8Encoding encoding = new UTF8Encoding();
-
                 int utfLength = Encoding.UTF8.GetByteCount(blobValue);
                 
-                int ret = SqliteDefinitions.bind_blob(this.mVirtualMachinePtr, param, encoding.GetBytes(blobValue), utfLength, new IntPtr((int)Parameter.TRANSIENT));
+                int ret = SqliteDefinitions.bind_blob(this.mVirtualMachinePtr, param, Encoding.UTF8.GetBytes(blobValue), utfLength, new IntPtr((int)Parameter.TRANSIENT));
 
                 if (ret != (int)Result.OK)
                 {
