@@ -2021,7 +2021,8 @@ namespace SqliteDatabase
                 }
                 if (!exists)
                 {
-                    // errorCode is set to MASTER_DATABASE_DOESNOT_EXITS only when it was non-zero on entry.
+                    // errorCode is set to MASTER_DATABASE_DOESNOT_EXITS only when it was non-zero on
+                    // entry.
                     if (errorCode != 0)
                         errorCode = DBConstants.MASTER_DATABASE_DOESNOT_EXITS;
 
@@ -3128,10 +3129,10 @@ namespace SqliteDatabase
                                 {
                                     szExtension = fninfo.Name.Substring(dotpos);
                                 }
-                                if (szExtension.CompareTo((".ib")) != 0 &&
-                                    szExtension.CompareTo((".ibd")) != 0 &&
-                                    szExtension.CompareTo((".ibds")) != 0 &&
-                                    szExtension.CompareTo((".ibds_temp")) != 0 &&
+                                if (szExtension.CompareTo(".ib") != 0 &&
+                                    szExtension.CompareTo(".ibd") != 0 &&
+                                    szExtension.CompareTo(".ibds") != 0 &&
+                                    szExtension.CompareTo(".ibds_temp") != 0 &&
                                     szExtension.IndexOf(DBConstants.POSTFIX_BACKUP_CHK) == -1 &&
                                     szExtension.IndexOf(DBConstants.IB_VERSION) == -1 && !IsThumbnailFile(szItemPath))
                                 {
@@ -3413,7 +3414,7 @@ namespace SqliteDatabase
                     bytesread = pfile.Length;
                     // The trailer is 9 bytes of tag plus 20 bytes, read from the end. A file
                     // shorter than 29 bytes is skipped.
-                    start_offset = bytesread - (9 + 20);
+                    start_offset = bytesread - (DBConstants.SMALL_FILE_HEADER.Length + 20);
                     if (start_offset < 0)
                         return 0;
                     header_size = DBConstants.SMALL_FILE_HEADER.Length + 10 + 10;
